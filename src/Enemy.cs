@@ -635,7 +635,7 @@ public class Enemy : OTObject, EventListener
 		EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_UPDATE_GEMS, bonusGems);
 
 		GameObject specialScore = null;
-		if(Main.m_eCurrentSelectedPlayerType == EPlayerType.Jake)
+		if(Main.m_eCurrentSelectedPlayerType == EPlayerType.Fionna)
 		{
 			specialScore = (GameObject)Instantiate(Resources.Load("Prefabs/ScoringAnims/SpecialScore"));
 		} 
@@ -778,7 +778,7 @@ public class Enemy : OTObject, EventListener
 			specialDestroyObj.transform.parent = m_ptrGameObject.transform;
 			specialDestroyObj.transform.localPosition = Vector3.zero;
 			
-			if(Main.m_eCurrentSelectedPlayerType == EPlayerType.Jake) 
+			if(Main.m_eCurrentSelectedPlayerType == EPlayerType.Fionna) 
 			{
 				// No alert circle is created for any other player type. Later code that touches
 				// m_ptrAlertCircle expects one of these two branches to have run.

@@ -141,7 +141,7 @@ public class EnemyBat : Enemy
             specialPoofs.transform.localPosition = Vector3.zero;
 
             // Very important if (else if) changes used - additional Player types might need to be added here.
-            if (Main.m_eCurrentSelectedPlayerType == EPlayerType.Jake)
+            if (Main.m_eCurrentSelectedPlayerType == EPlayerType.Fionna)
             {
                 // The alert circle depends on the hero: AlertCircle2 for Jake, AlertCircle for
                 // Finn. Any other hero gets no circle, and m_ptrAlertCircle keeps its earlier

@@ -170,7 +170,7 @@ public class EnemyButterfly : Enemy
             specialPoofs.transform.localPosition = Vector3.zero;
 
             // Very important if (else if) changes used - additional Player types might need to be added here.
-            if (Main.m_eCurrentSelectedPlayerType == EPlayerType.Jake)
+            if (Main.m_eCurrentSelectedPlayerType == EPlayerType.Fionna)
             {
                 // Circle scale per kind: ButterflyThree 0, so nothing is visible; ButterflyTwo 1.3
                 // by 1.2; ButterflyOne 1.2 by 1.1. The z scale is 0 for all of them. Finn gets the

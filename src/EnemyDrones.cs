@@ -71,7 +71,7 @@ public class EnemyDrones : Enemy
             specialPoofs.transform.localPosition = Vector3.zero;
 
             // Very important if (else if) changes used - additional Player types might need to be added here.
-            if (Main.m_eCurrentSelectedPlayerType == EPlayerType.Jake)
+            if (Main.m_eCurrentSelectedPlayerType == EPlayerType.Fionna)
             {
 
                 // Jake gets AlertCircle2 and Finn gets AlertCircle, with the same scale per kind

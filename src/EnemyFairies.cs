@@ -191,7 +191,7 @@ public class EnemyFairies : Enemy {
 
 			// Only Marceline and Finn get an alert marker; for other players m_ptrAlertCircle is
 			// not set here.
-			if (Main.m_eCurrentSelectedPlayerType == EPlayerType.Marceline) {
+			if (Main.m_eCurrentSelectedPlayerType == EPlayerType.Fionna) {
 				GameObject alert = Instantiate(Resources.Load("Prefabs/Enemy/AlertCircle2")) as GameObject;
 				alert.name = "alertCircle";
 				alert.transform.parent = m_ptrGameObject.transform;

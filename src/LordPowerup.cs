@@ -1,14 +1,6 @@
 using UnityEngine;
 using System;
 
-public enum ELordPowerupState
-{
-	None = 0,
-	ComingIn,
-	Idle,
-	MovingOut
-}
-
 /// <summary>
 /// Mount that lerps in, carries the player for lifeTime seconds, then leaves and destroys itself.
 /// </summary>

@@ -3,27 +3,6 @@ using UnityEngine;
 using System;
 
 
-public enum EPlayerState
-{
-	None = -1,
-	Idle,
-	AfterAttack,
-	Attack,
-	Falling,
-	OutOfEnergy,
-	GameOver,
-	StandingOnRide,
-	Paused
-
-}
-
-public enum EPlayerType
-{
-	None = -1,
-	Fionna,
-	Finn
-}
-
 public class Player : OTObject, EventListener
 {
 

@@ -57,16 +57,16 @@ public class Powerup : EventListener {
 		
 		m_iItemId = id;
 		
-		m_ptrGameObject = Instantiate (Resources.Load("Prefabs/PowerUps/PowerUp")) as GameObject;
+		m_ptrGameObject = MonoBehaviour.Instantiate (Resources.Load("Prefabs/PowerUps/PowerUp")) as GameObject;
 
 		if (m_ptrGameObject != null){
 			
 			//Enemy Check Circle
 			if(Main.m_eCurrentSelectedPlayerType == EPlayerType.Finn){
-					m_ptrAlertCircle =  Instantiate(Resources.Load("Prefabs/Enemy/AlertCircle")) as GameObject;
+					m_ptrAlertCircle =  MonoBehaviour.Instantiate(Resources.Load("Prefabs/Enemy/AlertCircle")) as GameObject;
 				}
 				else if(Main.m_eCurrentSelectedPlayerType == EPlayerType.Fionna){
-					m_ptrAlertCircle =  Instantiate(Resources.Load("Prefabs/Enemy/AlertCircle2")) as GameObject;
+					m_ptrAlertCircle =  MonoBehaviour.Instantiate(Resources.Load("Prefabs/Enemy/AlertCircle2")) as GameObject;
 				}
 
 				if(m_ptrAlertCircle != null)
@@ -202,9 +202,9 @@ public class Powerup : EventListener {
 	/// longer goes with m_ptrGameObject.
 	/// </summary>
 	public void Destroy () {
-		Destroy(m_ptrGameObject);
+		MonoBehaviour.Destroy(m_ptrGameObject);
 		if( m_ptrPickEffect != null ) {
-			Destroy(m_ptrPickEffect);	
+			MonoBehaviour.Destroy(m_ptrPickEffect);	
 		}
 		UnRegisterEvents();	
 	}
@@ -438,7 +438,7 @@ public class Powerup : EventListener {
 	}
 	
 	private void PopUpDescriptionText(Vector3 pos){
-		GameObject currentPopUpText = Instantiate(Resources.Load("Prefabs/PowerUps/PowerDetails")) as GameObject;
+		GameObject currentPopUpText = MonoBehaviour.Instantiate(Resources.Load("Prefabs/PowerUps/PowerDetails")) as GameObject;
 		
 		if(currentPopUpText != null){
 			UILabel titleLablel = currentPopUpText.GetComponentInChildren<UILabel>();
