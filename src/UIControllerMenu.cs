@@ -855,7 +855,10 @@ public class UIControllerMenu : MonoBehaviour,EventListener{
 	{
 		if (webview == null) {
 			// An existing web view tagged "Webview" is reused before a new one is created.
-			webview = GameObject.FindGameObjectWithTag("Webview").GetComponent<UniWebView>();
+			GameObject webviewHolder = GameObject.FindGameObjectWithTag("Webview");
+			if(webviewHolder != null){
+				webview = webviewHolder.GetComponent<UniWebView>();
+			}
 			if(webview == null){
 				GameObject go =  new GameObject("UniWebView");
 				go.AddComponent<UniWebView>();			

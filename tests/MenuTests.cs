@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,6 +7,14 @@ using Xunit;
 public class MenuTests
 {
 	static UIControllerMenu Menu { get { return GameObject.Find("UI").GetComponent<UIControllerMenu>(); } }
+
+	static bool Shown(UIPanel panel) { return panel.gameObject.activeSelf; }
+
+	static void Click(string handler)
+	{
+		Assert.True(Engine.Click(handler), handler);
+		Engine.Frames(1);
+	}
 
 	[Fact]
 	public void Start_reaches_the_main_menu_with_its_music_and_ad()
@@ -20,7 +29,169 @@ public class MenuTests
 		Assert.Equal("Fionna", PlayerPrefs.GetString("SelectedGame"));
 		Assert.Equal(0, PlayerPrefs.GetInt("FionaSound", -1));
 		Assert.Equal("advertisements", GameObject.Find("UI").GetComponent<PlayHaven.PlayHavenContentRequester>().placement);
-		Assert.True(Menu.m_UIpanelMainMenu.gameObject.activeSelf);
+		Assert.True(Shown(Menu.m_UIpanelMainMenu));
 		Assert.Empty(Debug.s_errors);
+	}
+
+	[Fact]
+	public void Dragging_the_hero_button_scrolls_to_the_other_hero_who_then_plays()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		float fionnaStop = Menu.m_panelBG.transform.localPosition.x;
+
+		Engine.Touch(1180, 100, new Vector2(1000, 100), new Vector2(850, 100), new Vector2(700, 100));
+		Engine.Frames(60);
+
+		Assert.True(Menu.m_bFinnSelect);
+		Assert.False(Menu.m_bFionnaSelect);
+		Assert.Equal(fionnaStop / 3 - 1024 + 13, Menu.m_panelBG.transform.localPosition.x);
+		Assert.True(Menu.m_btnFionna.gameObject.activeSelf);
+		Assert.False(Menu.m_btnFinn.gameObject.activeSelf);
+		Click("OnClickPlay");
+		Assert.Equal(EPlayerType.Finn, Main.m_eCurrentSelectedPlayerType);
+
+		// A drag that starts off the hero buttons leaves the hero as it is.
+		Click("OnClickMenu");
+		Click("OnClickMenuClose");
+		Engine.Touch(200, 600, new Vector2(600, 600), new Vector2(1000, 600));
+		Engine.Frames(60);
+		Assert.True(Menu.m_bFinnSelect);
+	}
+
+	[Fact]
+	public void The_menu_panels_open_close_and_Escape_leads_back_then_quits()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		UIControllerMenu menu = Menu;
+
+		Click("OnClickMenu");
+		Assert.True(Shown(menu.m_UIpanelMenu) && !Shown(menu.m_UIpanelMainMenu));
+		Assert.True(menu.m_UIpanelMenu.transform.Find("Anchor - Top/Panel/tex_Fionna").gameObject.activeSelf);
+		Assert.False(menu.m_UIpanelMenu.transform.Find("Anchor - Top/Panel/tex_Finn").gameObject.activeSelf);
+		Click("OnClickCredits");
+		Assert.True(Shown(menu.m_UIpanelCredits) && !Shown(menu.m_UIpanelMenu));
+		Click("OnClickClose");
+		Assert.True(Shown(menu.m_UIpanelMenu) && !Shown(menu.m_UIpanelCredits));
+		Click("OnClickInstructions");
+		Assert.True(Shown(menu.m_UIpanelInstructions));
+		Assert.True(menu.m_UIpanelInstructions.transform.Find("Anchor - Right/Fionna_Image").gameObject.activeSelf);
+		Engine.Key(KeyCode.Escape);
+		Assert.True(Shown(menu.m_UIpanelMenu) && !Shown(menu.m_UIpanelInstructions));
+		Click("OnClickSettings");
+		Assert.True(Shown(menu.m_UIpanelSettings));
+		Click("OnClickSettingsClose");
+		Assert.True(Shown(menu.m_UIpanelMenu) && !Shown(menu.m_UIpanelSettings));
+		Engine.Key(KeyCode.Escape);
+		Assert.True(Shown(menu.m_UIpanelMainMenu) && !Shown(menu.m_UIpanelMenu));
+		Assert.False(Engine.HasQuit);
+
+		Engine.Key(KeyCode.Escape);
+		Assert.True(Engine.HasQuit);
+	}
+
+	[Fact]
+	public void Sound_off_and_on_saves_the_setting_and_mutes_every_sound()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		AudioSource music = GameObject.FindWithTag("MainMenuSound").GetComponent<AudioSource>();
+
+		Click("OnClickSoundOff");
+		Assert.Equal(1, PlayerPrefs.GetInt("FionaSound"));
+		Assert.False(Main.g_bSoundOn);
+		Assert.True(music.mute);
+		Assert.True(Menu.m_btnSoundOn.gameObject.activeSelf && !Menu.m_btnSoundOff.gameObject.activeSelf);
+		Assert.True(SoundManager.SharedInstance.PlayClip("Audio/ztink", 1f, false).mute);
+
+		GameObject buttons = new GameObject("sound buttons");
+		buttons.SetActive(false);
+		SoundButtonActivate activate = buttons.AddComponent<SoundButtonActivate>();
+		activate.offButton = new GameObject("off");
+		activate.onButton = new GameObject("on");
+		buttons.SetActive(true);
+		Assert.True(activate.onButton.activeSelf && !activate.offButton.activeSelf);
+
+		Click("OnClickSoundOn");
+		Assert.Equal(0, PlayerPrefs.GetInt("FionaSound"));
+		Assert.True(Main.g_bSoundOn);
+		Assert.False(music.mute);
+		Assert.True(Menu.m_btnSoundOff.gameObject.activeSelf && !Menu.m_btnSoundOn.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void Reset_progress_zeroes_levels_gems_and_scores_and_writes_the_prices()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		PlayerPrefs.SetInt("sw_2", 3);
+		PlayerPrefs.SetInt("finn_spl_1", 2);
+		PlayerPrefs.SetInt("fionna_gems", 900);
+		PlayerPrefs.SetInt("FinnHighScore", 4000);
+		Transform item = Menu.m_UIShoppingforSwords.transform.Find("UIGridforSwordsFionna/ItemRootSword");
+		item.Find("PanelBeads/UISpritebeadone").GetComponent<UISprite>().enabled = true;
+
+		Click("OnClickResetGame");
+		Assert.True(Shown(Menu.m_UIpanelResetPopup));
+		Click("OnClickResetNo");
+		Assert.False(Shown(Menu.m_UIpanelResetPopup));
+		Assert.Equal(900, PlayerPrefs.GetInt("fionna_gems"));
+
+		Click("OnClickResetGame");
+		Click("OnClickResetYes");
+		Assert.True(Shown(Menu.m_UIpanelResetYesPopup));
+		foreach (string key in new[] { "sw_2", "finn_spl_1", "fionna_gems", "FinnHighScore" })
+		{
+			Assert.Equal(0, PlayerPrefs.GetInt(key, -1));
+		}
+		Assert.Equal("300", PlayerPrefs.GetString("GoldenSwordfionna"));
+		Assert.Equal("6000", PlayerPrefs.GetString("LordRainicornfinn"));
+		Assert.False(item.Find("PanelBeads/UISpritebeadone").GetComponent<UISprite>().enabled);
+		Assert.Contains("FinnHighScore\tint\t0", File.ReadAllLines(Engine.PrefsPath));
+		Engine.Frames(40);
+		Assert.False(Shown(Menu.m_UIpanelResetYesPopup));
+	}
+
+	[Fact]
+	public void Terms_and_privacy_open_in_the_web_view_which_the_page_closes()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+
+		Click("OnClickTerms");
+		UniWebView view = Object.FindObjectOfType<UniWebView>();
+		Assert.Equal(Const.m_stermsofUse, view.url);
+		Engine.Frames(1);
+		Assert.True(view.m_visible);
+
+		Engine.Broadcast("ReceivedMessage", "uniwebview://close");
+		Engine.Frames(1);
+		Assert.False(view.m_visible);
+		Assert.Null(Object.FindObjectOfType<UniWebView>());
+
+		Click("OnClickPrivacy");
+		Assert.Equal(Const.m_sprivacyurl, Object.FindObjectOfType<UniWebView>().url);
+	}
+
+	[Fact]
+	public void Rate_and_more_games_open_the_store_online_and_the_no_connection_panel_offline()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+
+		Click("OnClickRateGame");
+		Click("OnClickMoreCN");
+		Assert.Equal(new[] { Const.m_srateGameurl, Const.m_smoreCNurl }, Application.s_openedUrls);
+
+		Engine.Online = false;
+		Engine.Frames(1);
+		Click("OnClickRateGame");
+		Assert.True(Shown(Menu.m_UIpanelNoConnection));
+		Click("OnClickNoConnectionClose");
+		Assert.False(Shown(Menu.m_UIpanelNoConnection));
+		Click("OnClickMoreCN");
+		Assert.True(Shown(Menu.m_UIpanelNoConnection));
+		Assert.Equal(2, Application.s_openedUrls.Count);
 	}
 }

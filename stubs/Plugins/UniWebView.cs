@@ -11,7 +11,7 @@ public delegate bool WebViewShouldCloseDelegate(UniWebView webView);
 public class UniWebView : MonoBehaviour
 {
 	bool m_loading;
-	bool m_visible;
+	internal bool m_visible;
 
 	public string url;
 	public UniWebViewEdgeInsets insets = new UniWebViewEdgeInsets(0, 0, 0, 0);

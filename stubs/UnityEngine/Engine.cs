@@ -15,6 +15,9 @@ namespace UnityEngine
 			public string Tag;
 			public Type[] Scripts;
 
+			/// <summary>Sets what the scene file holds beyond the scripts, before they wake.</summary>
+			public Action<GameObject> Setup;
+
 			public SceneRoot(string name, string tag, params Type[] scripts) { Name = name; Tag = tag; Scripts = scripts; }
 		}
 

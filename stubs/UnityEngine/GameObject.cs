@@ -108,6 +108,10 @@ namespace UnityEngine
 				{
 					blank = new GameObject(field.Name, Kind.Linked);
 				}
+				else if (type == typeof(Transform))
+				{
+					blank = new GameObject(field.Name, Kind.Linked).transform;
+				}
 				else if (typeof(Component).IsAssignableFrom(type))
 				{
 					blank = new GameObject(field.Name, Kind.Linked).AddComponent(type);

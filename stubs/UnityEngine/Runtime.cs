@@ -189,6 +189,10 @@ namespace UnityEngine
 					{
 						root.AddComponent(script);
 					}
+					if (entry.Setup != null)
+					{
+						entry.Setup(root);
+					}
 					s_building = false;
 					roots.Add(root);
 				}
