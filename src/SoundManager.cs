@@ -24,11 +24,13 @@ public class SoundManager
 
 	/// <summary>
 	/// Loads the clip from Resources (path such as "Audio/zloop") and plays it, muted while the
-	/// sound setting is off. A clip that does not loop goes away once it has played.
+	/// sound setting is off. Sounds go on across scene loads (the menu stops the music it no
+	/// longer wants); a clip that does not loop goes away once it has played.
 	/// </summary>
 	public AudioSource PlayClip(string path, float volume, bool loop)
 	{
 		GameObject soundObject = new GameObject(path);
+		Object.DontDestroyOnLoad(soundObject);
 		AudioSource source = soundObject.AddComponent<AudioSource>();
 		source.clip = Resources.Load(path) as AudioClip;
 		source.volume = volume;

@@ -194,4 +194,125 @@ public class MenuTests
 		Assert.True(Shown(Menu.m_UIpanelNoConnection));
 		Assert.Equal(2, Application.s_openedUrls.Count);
 	}
+
+	/// <summary>
+	/// Stocks Fionna's sword tab, hidden until the shop opens, with the golden sword as the scene
+	/// holds it: tagged, priced 300, 400 and 500, its price label linked.
+	/// </summary>
+	static GameObject StockGoldenSword(UIControllerMenu menu)
+	{
+		GameObject tab = menu.m_UIShoppingforSwords;
+		tab.SetActive(false);
+		tab.transform.parent.parent.name = "ShopFionna";
+		GameObject item = tab.transform.Find("UIGridforSwordsFionna/ItemGoldenSword").gameObject;
+		item.tag = "Swords";
+
+		SetCurrentPriceValues prices = item.AddComponent<SetCurrentPriceValues>();
+		prices.m_iPriceOne = 300;
+		prices.m_iPriceTwo = 400;
+		prices.m_iPriceThree = 500;
+		item.AddComponent<CenterAnimation>().m_ptrItemPrice = item.transform.Find("UILabelCurrentPrice").GetComponent<UILabel>();
+		item.AddComponent<CollisionDetect>();
+		foreach (string bead in new[] { "UISpritebeadone", "UISpritebeadtwo", "UISpritebeadthree" })
+		{
+			item.transform.Find("PanelBeads/" + bead).GetComponent<UISprite>().enabled = false;
+		}
+		return item;
+	}
+
+	static string Price(GameObject item) { return item.transform.Find("UILabelCurrentPrice").GetComponent<UILabel>().text; }
+
+	static bool Bead(GameObject item, string bead) { return item.transform.Find("PanelBeads/" + bead).GetComponent<UISprite>().enabled; }
+
+	[Fact]
+	public void The_shop_opens_for_the_hero_with_saved_gems_prices_and_beads()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		PlayerPrefs.SetInt("fionna_gems", 350);
+		PlayerPrefs.SetInt("sw_0", 1);
+		GameObject sword = StockGoldenSword(Menu);
+
+		Click("OnClickPlay");
+		Click("OnClickStoryShop");
+
+		Assert.True(Shown(Menu.m_UIpanelShopping) && !Shown(Menu.m_UIpanelShoppingforFinn) && !Shown(Menu.m_UIpanelStory));
+		Assert.Equal("350", Menu.gem_text.text);
+		Assert.Equal("400", Price(sword));
+		Assert.True(Bead(sword, "UISpritebeadone") && !Bead(sword, "UISpritebeadtwo"));
+		Assert.True(Menu.m_btnBuyInactive.activeSelf && !Menu.m_btnBuyActive.activeSelf);
+		Assert.Empty(Debug.s_errors);
+	}
+
+	[Fact]
+	public void Gems_just_earned_count_up_on_the_shop_label()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		PlayerPrefs.SetInt("fionna_gems", 1000);
+		UIControllerMenu.g_iEarnedGems = 30;
+
+		Click("OnClickPlay");
+		Click("OnClickStoryShop");
+		Engine.Frames(2);
+		int shown = int.Parse(Menu.gem_text.text);
+		Assert.InRange(shown, 970, 999);
+		Engine.Frames(40);
+		Assert.Equal("1000", Menu.gem_text.text);
+		Assert.Equal(0, UIControllerMenu.g_iEarnedGems);
+	}
+
+	[Fact]
+	public void Buying_deducts_gems_saves_the_level_lights_a_bead_and_a_dear_item_buys_nothing()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		PlayerPrefs.SetInt("fionna_gems", 1000);
+		GameObject sword = StockGoldenSword(Menu);
+		Click("OnClickPlay");
+		Click("OnClickStoryShop");
+		Assert.True(Menu.m_btnBuyActive.activeSelf);
+
+		Click("OnClickShoppingBuy");
+		Assert.Equal(700, PlayerPrefs.GetInt("fionna_gems"));
+		Assert.Equal(1, PlayerPrefs.GetInt("sw_0"));
+		Assert.True(Bead(sword, "UISpritebeadone"));
+		Assert.Equal("400", Price(sword));
+		Assert.Equal("400", PlayerPrefs.GetString("GoldenSwordfionna"));
+
+		Click("OnClickShoppingBuy");
+		Click("OnClickShoppingBuy");
+		Assert.Equal(300, PlayerPrefs.GetInt("fionna_gems"));
+		Assert.Equal(2, PlayerPrefs.GetInt("sw_0"));
+		Assert.False(Bead(sword, "UISpritebeadthree"));
+		Assert.Equal("500", Price(sword));
+
+		PlayerPrefs.SetInt("fionna_gems", 500);
+		Click("OnClickShoppingBuy");
+		Assert.Equal(0, PlayerPrefs.GetInt("fionna_gems"));
+		Assert.Equal(3, PlayerPrefs.GetInt("sw_0"));
+		Assert.True(Bead(sword, "UISpritebeadthree"));
+		Assert.Equal("MAX", Price(sword));
+		Assert.False(Menu.m_btnBuyActive.activeSelf || Menu.m_btnBuyInactive.activeSelf);
+	}
+
+	[Fact]
+	public void The_shop_leads_back_to_the_main_menu_and_its_music()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		Click("OnClickPlay");
+		Click("OnClickStoryPlay");
+		Assert.NotNull(GameObject.FindWithTag("FionnaSound"));
+		Engine.Frames(1);
+		Click("OnClickQuitGame");
+		Engine.Frames(2);
+		Click("OnClickStoryShop");
+
+		Click("OnClickShoppingMainmenu");
+		Assert.True(Shown(Menu.m_UIpanelMainMenu) && !Shown(Menu.m_UIpanelShopping));
+		AudioSource[] sounds = Object.FindObjectsOfType<AudioSource>();
+		Assert.Equal("zloop", Assert.Single(sounds).clip.name);
+		Assert.Equal("MainMenuSound", sounds[0].tag);
+	}
 }
