@@ -19,7 +19,7 @@ public static class Scenes
 		};
 		Engine.Scenes[GAME] = new[]
 		{
-			new Engine.SceneRoot("GameHud", "GameHud"),
+			new Engine.SceneRoot("GameHud", "GameHud") { Setup = LayOutHud },
 			new Engine.SceneRoot("Main Camera", "MainCamera", typeof(Camera), typeof(FFConstants)) { Setup = PlaceGameCamera },
 			new Engine.SceneRoot("RootObject", null),
 			new Engine.SceneRoot("Powerup_Frozen_Top", null, typeof(SpriteRenderer)),
@@ -54,6 +54,13 @@ public static class Scenes
 		button.tag = tag;
 		button.transform.position = new Vector3(540, -260, 0);
 		button.gameObject.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+	}
+
+	/// <summary>The HUD's pause and game-over panels wait hidden.</summary>
+	static void LayOutHud(GameObject hud)
+	{
+		hud.transform.Find("Camera/Anchor/PausePanel").gameObject.SetActive(false);
+		hud.transform.Find("Camera/Anchor/GameOverPanel").gameObject.SetActive(false);
 	}
 
 	/// <summary>The pause and game-over panels wait hidden.</summary>

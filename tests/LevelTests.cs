@@ -17,9 +17,13 @@ public class LevelTests
 	/// Starts Fionna's level. Her body prefab is a collidable 200-pixel sprite, as the prefab file
 	/// would hold it.
 	/// </summary>
-	static void StartLevel()
+	static void StartLevel(System.Action before = null)
 	{
 		Launch.Game();
+		if (before != null)
+		{
+			before();
+		}
 		GameObject body = Resources.Load<GameObject>("Prefabs/Player/FionnaBody");
 		body.transform.localScale = new Vector3(200, 200, 1);
 		body.AddComponent<OTAnimatingSprite>().collidable = true;
@@ -106,5 +110,99 @@ public class LevelTests
 		Assert.Equal(90, Global.PlayerEnergy);
 		Assert.Equal("0", Label(HUD + "Anchor - TopLeft/lbl_Scorepoints"));
 		Assert.Equal(0.9f, Hud(HUD + "Anchor - TopRight/Panel/tex_energyBG/tex_energyFill").GetComponent<UISprite>().fillAmount, 1);
+	}
+
+	static bool Shown(string path) { return Hud(path).gameObject.activeInHierarchy; }
+
+	static void RunUntil(System.Func<bool> done, int frames = 3000)
+	{
+		for (int frame = 0; frame < frames && !done(); frame++)
+		{
+			Engine.Frames(1);
+		}
+		Assert.True(done());
+	}
+
+	/// <summary>The cutscene prefabs carry their tags and the script their animation events call.</summary>
+	static void StockCutScenes()
+	{
+		foreach (string scene in new[] { "CutSceneOne", "CutSceneTwo", "CutSceneThree" })
+		{
+			GameObject prefab = Resources.Load<GameObject>("Prefabs/CutScenes/" + scene);
+			prefab.tag = scene;
+			prefab.AddComponent<CutSceneAnimForCam>();
+		}
+	}
+
+	[Fact]
+	public void Enemies_passing_the_left_edge_drain_energy_until_the_game_is_over()
+	{
+		if (Launch.Elsewhere(this)) return;
+		StartLevel();
+
+		RunUntil(() => Global.PlayerEnergy < 100);
+		Assert.Equal(95, Global.PlayerEnergy);
+		Assert.NotNull(GameObject.Find("EnemyPassed(Clone)"));
+		RunUntil(() => Shown("Camera/Anchor/GameOverPanel"));
+		Assert.Equal(0, Global.PlayerEnergy);
+		Assert.False(Shown(HUD));
+		Assert.True(GameObject.Find("InGameUI").GetComponent<InGameUIControllerMenu>() != null);
+	}
+
+	[Fact]
+	public void A_fall_plays_the_cutscene_which_brings_a_new_hero_and_the_game_over_keeps_the_run()
+	{
+		if (Launch.Elsewhere(this)) return;
+		StockCutScenes();
+		StartLevel();
+		PlayerPrefs.SetInt("fionna_gems", 40);
+		PlayerPrefs.SetInt("FionnaHighScore", 60);
+		GameObject hud = GameObject.FindWithTag("GameHud");
+		Tap(EnemyNearHero().transform.position);
+
+		RunUntil(() => GameObject.Find("CutSceneOne(Clone)") != null);
+		Assert.False(hud.activeSelf);
+		Assert.Null(Hero);
+		Assert.Equal(1f, Camera.main.farClipPlane);
+		GameObject.FindWithTag("CutSceneOne").GetComponent<CutSceneAnimForCam>().OnAnimationOneEnd();
+		GameObject.FindWithTag("CutSceneTwo").GetComponent<CutSceneAnimForCam>().OnAnimationTwoEnd();
+		GameObject.FindWithTag("CutSceneThree").GetComponent<CutSceneAnimForCam>().OnAnimationThreeEnd();
+		Engine.Frames(2);
+		Assert.Null(GameObject.FindWithTag("CutSceneOne"));
+		Assert.Equal(1000f, Camera.main.farClipPlane);
+		Assert.True(hud.activeSelf);
+		Assert.Equal("PlayerRide(Clone)", Hero.transform.parent.name);
+		Assert.Equal("100", Label(HUD + "Anchor - TopLeft/lbl_Scorepoints"));
+
+		RunUntil(() => Shown("Camera/Anchor/GameOverPanel"));
+		string panel = "Camera/Anchor/GameOverPanel/Anchor - Center/Panel/";
+		Assert.Equal("100", Label(panel + "lbl_ScoreCount"));
+		Assert.Equal("2", Label(panel + "lbl_GemsCount"));
+		Assert.Equal("New Best Score!", Label(panel + "lbl_HighScore"));
+		Assert.Equal(100, PlayerPrefs.GetInt("FionnaHighScore"));
+		Assert.Equal(42, PlayerPrefs.GetInt("fionna_gems"));
+		Assert.Contains("fionna_gems\tint\t42", System.IO.File.ReadAllLines(Engine.PrefsPath));
+		Assert.Equal(2, UIControllerMenu.g_iEarnedGems);
+	}
+
+	[Fact]
+	public void A_bought_sword_spawns_as_a_powerup_and_catching_it_arms_the_hero()
+	{
+		if (Launch.Elsewhere(this)) return;
+		StartLevel(() => PlayerPrefs.SetInt("sw_0", 2));
+
+		RunUntil(() => GameObject.Find("PowerUp(Clone)") != null);
+		GameObject powerup = GameObject.Find("PowerUp(Clone)");
+		OTSprite bg = powerup.transform.Find("Bg").GetComponent<OTSprite>();
+		bg.transform.localScale = new Vector3(200, 200, 1);
+		bg.collidable = true;
+		Assert.Equal(0, Global.Weapon);
+		RunUntil(() => Vector3.Distance(bg.transform.position, Hero.transform.position) < 250);
+		Tap(bg.transform.position);
+		Engine.Frames(10);
+
+		Assert.Equal(1, Global.Weapon);
+		Assert.Equal(2, Global.WeaponPower);
+		Assert.True(Global.IsPowerCollected);
 	}
 }
