@@ -205,4 +205,104 @@ public class LevelTests
 		Assert.Equal(2, Global.WeaponPower);
 		Assert.True(Global.IsPowerCollected);
 	}
+
+	[Fact]
+	public void Pause_freezes_the_game_and_after_resume_the_hero_answers_taps_again()
+	{
+		if (Launch.Elsewhere(this)) return;
+		StartLevel();
+		InGameUIControllerMenu menu = GameObject.Find("InGameUI").GetComponent<InGameUIControllerMenu>();
+
+		Assert.True(Engine.Click("OnClickPause"));
+		Engine.Frames(1);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(menu.m_UIpanelPause.gameObject.activeSelf);
+		Assert.True(Hud("Camera/Anchor/PausePanel/Anchor - Left/FionnaTex").gameObject.activeSelf);
+		Assert.False(Hud("Camera/Anchor/PausePanel/Anchor - Left/FinnTex").gameObject.activeSelf);
+		Tap(new Vector3(500, 300, 0));
+		Assert.Equal("PlayerRide(Clone)", Hero.transform.parent.name);
+
+		Assert.True(Engine.Click("OnClickResume"));
+		Engine.Frames(1);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(menu.m_UIpanelPause.gameObject.activeSelf);
+		Tap(new Vector3(500, 300, 0));
+		Assert.Null(Hero.transform.parent);
+
+		Engine.Key(KeyCode.Escape);
+		Assert.Equal(0f, Time.timeScale);
+		Engine.Key(KeyCode.Escape);
+		Assert.Equal(1f, Time.timeScale);
+		Engine.Broadcast("OnApplicationFocus", false);
+		Assert.Equal(0f, Time.timeScale);
+	}
+
+	[Fact]
+	public void Quitting_tears_the_level_down_and_returns_to_the_main_menu()
+	{
+		if (Launch.Elsewhere(this)) return;
+		StartLevel();
+		Engine.Frames(120);
+
+		Assert.True(Engine.Click("OnClickQuitGame"));
+		Engine.Frames(2);
+
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.Null(EnemyManager.Instance.m_pszEnemyList);
+		Assert.Null(Hero);
+		Assert.Null(GameObject.Find("RootObject"));
+		Assert.Equal(EUIState.MainMenu, UIController.Instance.GetState());
+		Assert.True(GameObject.Find("UI").GetComponent<UIControllerMenu>().m_UIpanelMainMenu.gameObject.activeSelf);
+		Assert.Empty(Debug.s_errors);
+
+		Assert.True(Engine.Click("OnClickStoryPlay"));
+		Engine.Frames(2);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal("PlayerRide(Clone)", Hero.transform.parent.name);
+		Engine.Frames(60);
+		Assert.NotEmpty(EnemyManager.Instance.m_pszEnemyList);
+	}
+
+	[Fact]
+	public void Each_finished_hint_brings_on_the_next()
+	{
+		if (Launch.Elsewhere(this)) return;
+		StartLevel();
+
+		foreach (string hint in new[] { "TapHint", "MultipleHint", "EnemyPassHint" })
+		{
+			GameObject shown = GameObject.Find(hint + "(Clone)");
+			Assert.Equal("HintTapAnim", shown.GetComponentInChildren<Animator>().m_played);
+			shown.transform.Find("Hand").gameObject.AddComponent<AnimationCallBacks>().AnimationCompleted();
+			Engine.Frames(1);
+			Assert.Null(GameObject.Find(hint + "(Clone)"));
+		}
+		Assert.DoesNotContain(Object.FindObjectsOfType<Animator>(), a => a.name.Contains("Hint"));
+	}
+
+	[Fact]
+	public void The_vampire_special_takes_the_ride_off_and_back_then_sends_a_vampire_for_its_level()
+	{
+		if (Launch.Elsewhere(this)) return;
+		StartLevel();
+		GameObject ride = Hero.transform.parent.gameObject;
+		Vector3 scale = ride.transform.localScale;
+
+		System.Collections.Hashtable collected = new System.Collections.Hashtable();
+		collected.Add("category", (int)EPowerCategory.Specials);
+		collected.Add("itemId", 3);
+		collected.Add("level", 2);
+		EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_POWER_COLLECTED, collected);
+		Assert.True(Global.VampirePower);
+		Assert.Equal(scale.x * 1.2f, ride.transform.localScale.x, 3);
+
+		RunUntil(() => !ride.activeSelf, 120);
+		// The ride went to 70 units right of where its prefab spawned (the origin).
+		Assert.Equal(70f, ride.transform.position.x, 1);
+		Assert.Null(Object.FindObjectOfType<Vampire>());
+		RunUntil(() => Object.FindObjectOfType<Vampire>() != null, 120);
+		Assert.Equal(-2380f, ride.transform.position.x, 1);
+		Assert.Equal(scale.x, ride.transform.localScale.x, 3);
+		Assert.Equal(8f, Object.FindObjectOfType<Vampire>().LifeTime);
+	}
 }
