@@ -18,7 +18,7 @@ public class Helper
 
         Vector3 updatedPosX = GetWorldPosForScreenPoint(new Vector3(Screen.width, 0, 0));
         Vector3 DefaultPosition = GetWorldPosForScreenPoint(new Vector3(0, 0, 0));
-        if (worldPos.x >= updatedPosX.x && worldPos.x <= DefaultPosition.x)
+        if (worldPos.x >= updatedPosX.x || worldPos.x <= DefaultPosition.x)
         {
             return false;
         }

@@ -183,6 +183,14 @@ public class LevelTests
 		Assert.Equal(42, PlayerPrefs.GetInt("fionna_gems"));
 		Assert.Contains("fionna_gems\tint\t42", System.IO.File.ReadAllLines(Engine.PrefsPath));
 		Assert.Equal(2, UIControllerMenu.g_iEarnedGems);
+
+		Assert.True(Engine.Click("OnClickNext"));
+		Engine.Frames(2);
+		UIControllerMenu menu = GameObject.Find("UI").GetComponent<UIControllerMenu>();
+		Assert.True(menu.m_UIpanelShopping.gameObject.activeSelf);
+		Assert.False(menu.m_UIpanelMainMenu.gameObject.activeSelf);
+		Engine.Frames(10);
+		Assert.Equal("42", menu.gem_text.text);
 	}
 
 	[Fact]
@@ -235,6 +243,13 @@ public class LevelTests
 		Assert.Equal(1f, Time.timeScale);
 		Engine.Broadcast("OnApplicationFocus", false);
 		Assert.Equal(0f, Time.timeScale);
+
+		Assert.True(Engine.Click("OnClickSoundOff"));
+		Assert.True(GameObject.FindWithTag("FionnaSound").GetComponent<AudioSource>().mute);
+		Assert.Equal(1, PlayerPrefs.GetInt("FionaSound"));
+		Assert.True(menu.m_ptrSoundOn.activeSelf && !menu.m_ptrSoundOff.activeSelf);
+		Assert.True(Engine.Click("OnClickSoundOn"));
+		Assert.False(GameObject.FindWithTag("FionnaSound").GetComponent<AudioSource>().mute);
 	}
 
 	[Fact]

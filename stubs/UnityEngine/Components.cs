@@ -196,12 +196,13 @@ namespace UnityEngine
 		public TextAnchor alignment { get; set; }
 	}
 
-	/// <summary>Draws nothing; the labels of the last frame are kept.</summary>
+	/// <summary>Draws nothing; the labels and textures of the last frame are kept.</summary>
 	public static class GUI
 	{
 		internal static readonly List<string> s_labels = new List<string>();
+		internal static readonly List<KeyValuePair<Rect, Texture>> s_textures = new List<KeyValuePair<Rect, Texture>>();
 
-		public static void DrawTexture(Rect position, Texture image) { }
+		public static void DrawTexture(Rect position, Texture image) { s_textures.Add(new KeyValuePair<Rect, Texture>(position, image)); }
 
 		public static void Label(Rect position, string text, GUIStyle style) { s_labels.Add(text); }
 	}

@@ -152,7 +152,10 @@ namespace UnityEngine
 				}
 				found.AddRange(go.m_components.Where(c => type.IsInstanceOfType(c)));
 			}
-			return found.ToArray();
+			// The array is of the type asked for, as the engine's is, so callers may cast it.
+			Object[] typed = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(typed);
+			return typed;
 		}
 	}
 }

@@ -109,6 +109,8 @@ namespace UnityEngine
 			{
 				Send(behaviour, "LateUpdate");
 			}
+			GUI.s_labels.Clear();
+			GUI.s_textures.Clear();
 			foreach (MonoBehaviour behaviour in Live().Where(b => b.m_started))
 			{
 				Send(behaviour, "OnGUI");

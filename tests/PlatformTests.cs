@@ -1,0 +1,125 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The scripts that reach the device, the web view and the screen.</summary>
+public class PlatformTests
+{
+	[Fact]
+	public void Analytics_starts_and_stops_on_the_device_java_side()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		new GameObject("Analytics").AddComponent<AnalyticsInit>();
+		Engine.Frames(1);
+
+		Application.Quit();
+
+		Assert.Equal(new[]
+		{
+			"com.valmera.tracker.MainActivity.configureAppMeasurement(Fionna Fights!)",
+			"com.valmera.tracker.MainActivity.startActivity()",
+			"com.valmera.tracker.MainActivity.comeScoreEnterForeGround()",
+			"com.valmera.tracker.MainActivity.stopActivity()",
+			"com.valmera.tracker.MainActivity.comeScoreExitForeGround()",
+		}, AndroidJavaObject.s_calls);
+	}
+
+	[Fact]
+	public void The_demo_cube_reports_its_first_and_later_hits_on_the_target()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		GameObject cube = new GameObject("Cube");
+		cube.AddComponent<BoxCollider>();
+		UniWebDemo demo = new GameObject("Demo").AddComponent<UniWebDemo>();
+		cube.AddComponent<UniWebViewCube>().webViewDemo = demo;
+		GameObject target = new GameObject("Target");
+		target.transform.position = new Vector3(10, 0, 0);
+		target.AddComponent<BoxCollider>();
+		Engine.Frames(60);
+
+		target.transform.position = Vector3.zero;
+		Engine.Frames(1);
+		target.transform.position = new Vector3(10, 0, 0);
+		Engine.Frames(1);
+		target.transform.position = Vector3.zero;
+		Engine.Frames(1);
+
+		Assert.Equal(new[] { "1.0 True", "1.0 False" }, demo.m_alerts);
+	}
+
+	[Fact]
+	public void A_page_loader_opens_its_web_view_once_until_the_page_closes_it()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		webUIload loader = new GameObject("Loader").AddComponent<webUIload>();
+
+		loader.OpenURLtermsinWebview(Const.m_stermsofUse);
+		loader.OpenURLtermsinWebview(Const.m_sprivacyurl);
+		Engine.Frames(1);
+		UniWebView view = Object.FindObjectOfType<UniWebView>();
+		Assert.Equal(Const.m_stermsofUse, view.url);
+		Assert.True(view.m_visible);
+
+		Engine.Broadcast("ReceivedMessage", "uniwebview://close");
+		Engine.Frames(1);
+		Assert.False(view.m_visible);
+		loader.OpenURLtermsinWebview(Const.m_sprivacyurl);
+		Assert.Equal(Const.m_sprivacyurl, Object.FindObjectOfType<UniWebView>().url);
+	}
+
+	[Fact]
+	public void The_screen_fit_scripts_fit_the_ui_to_a_1280_by_720_screen()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		GameObject ui = new GameObject("UIRoot");
+		ui.AddComponent<UIRoot>().manualHeight = 0;
+		ui.AddComponent<UIRootAdjustment>().targetHeight = 800;
+		MainMenuStreachCorrection corrected = new GameObject("Menu").AddComponent<MainMenuStreachCorrection>();
+
+		GameObject background = new GameObject("BG");
+		GameObject mountains = new GameObject("mountains");
+		mountains.AddComponent<Renderer>();
+		mountains.transform.parent = background.transform;
+		background.AddComponent<ScrollCorrection>();
+
+		GameObject viewport = new GameObject("Viewport");
+		UIViewport fit = viewport.AddComponent<UIViewport>();
+		viewport.AddComponent<Camera>();
+		fit.topLeft = new GameObject("topLeft").transform;
+		fit.topLeft.position = new Vector3(-640, 360, 0);
+		fit.bottomRight = new GameObject("bottomRight").transform;
+		fit.bottomRight.position = new Vector3(0, 0, 0);
+		Engine.Frames(1);
+
+		Assert.Equal(800, ui.GetComponent<UIRoot>().manualHeight);
+		Assert.Equal(new Vector3(-130, -25, 0).ToString(), corrected.transform.localPosition.ToString());
+		Assert.Equal(new Vector2(1.239f, 1.03f), mountains.GetComponent<Renderer>().material.mainTextureScale);
+		Camera fitted = viewport.GetComponent<Camera>();
+		Assert.True(fitted.rect == new Rect(0, 0.5f, 0.5f, 0.5f));
+		Assert.Equal(0.5f, fitted.orthographicSize);
+	}
+
+	[Fact]
+	public void The_frame_time_readout_and_the_loading_bar()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		new GameObject("FPS").AddComponent<FPS>();
+		AsynchrounousLoader loader = new GameObject("Loader").AddComponent<AsynchrounousLoader>();
+		Object.DontDestroyOnLoad(loader);
+		Engine.Frames(120);
+		Assert.Equal("16.7 ms (60 fps)", GUI.s_labels[0]);
+
+		loader.LoadLevel(1);
+		Engine.Frames(3);
+		Assert.Equal(3, GUI.s_textures.Count);
+		float filled = GUI.s_textures[2].Key.width;
+		Assert.InRange(filled, 1f, 599f);
+		Engine.Frames(12);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Empty(GUI.s_textures);
+	}
+}
