@@ -320,4 +320,48 @@ public class LevelTests
 		Assert.Equal(scale.x, ride.transform.localScale.x, 3);
 		Assert.Equal(8f, Object.FindObjectOfType<Vampire>().LifeTime);
 	}
+
+	static void Collect(EPowerCategory category, int itemId, int level)
+	{
+		System.Collections.Hashtable collected = new System.Collections.Hashtable();
+		collected.Add("category", (int)category);
+		collected.Add("itemId", itemId);
+		collected.Add("level", level);
+		EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_POWER_COLLECTED, collected);
+	}
+
+	[Fact]
+	public void Collected_potions_and_specials_take_effect()
+	{
+		if (Launch.Elsewhere(this)) return;
+		StartLevel();
+
+		for (int passed = 0; passed < 8; passed++)
+		{
+			EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_ENEMY_PASSED, -5);
+		}
+		Collect(EPowerCategory.Potions, 0, 1);
+		Assert.Equal(95, Global.PlayerEnergy);
+		Collect(EPowerCategory.Potions, 0, 1);
+		Assert.Equal(100, Global.PlayerEnergy);
+
+		Collect(EPowerCategory.Potions, 2, 1);
+		Assert.True(GameObject.Find("Powerup_Frozen_Top").activeSelf);
+
+		Collect(EPowerCategory.Specials, 0, 1);
+		Collect(EPowerCategory.Specials, 1, 2);
+		Collect(EPowerCategory.Specials, 2, 3);
+		Assert.Equal(6f, Object.FindObjectOfType<KnifeSpawner>().LifeTime);
+		Assert.Equal(8f, Object.FindObjectOfType<FireBallSpawner>().LifeTime);
+		Assert.Equal(10f, Object.FindObjectOfType<RobotHelp>().LifeTime);
+		Engine.Frames(120);
+		Assert.NotNull(GameObject.Find("Knife(Clone)"));
+		Assert.NotNull(GameObject.Find("FireBall(Clone)"));
+
+		Collect(EPowerCategory.Specials, 4, 1);
+		Tap(new Vector3(400, 200, 0));
+		RunUntil(() => Object.FindObjectOfType<LordPowerup>() != null, 300);
+		Engine.Frames(120);
+		Assert.Empty(Debug.s_errors);
+	}
 }

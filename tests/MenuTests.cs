@@ -196,21 +196,18 @@ public class MenuTests
 	}
 
 	/// <summary>
-	/// Stocks Fionna's sword tab, hidden until the shop opens, with the golden sword as the scene
-	/// holds it: tagged, priced 300, 400 and 500, its price label linked.
+	/// Stocks a shop tab, hidden until the shop opens, with one item as the scene holds it: tagged,
+	/// priced for its three levels, its price label linked and its beads unlit.
 	/// </summary>
-	static GameObject StockGoldenSword(UIControllerMenu menu)
+	static GameObject Stock(GameObject tab, string path, string tag, int first, int step)
 	{
-		GameObject tab = menu.m_UIShoppingforSwords;
 		tab.SetActive(false);
-		tab.transform.parent.parent.name = "ShopFionna";
-		GameObject item = tab.transform.Find("UIGridforSwordsFionna/ItemGoldenSword").gameObject;
-		item.tag = "Swords";
-
+		GameObject item = tab.transform.Find(path).gameObject;
+		item.tag = tag;
 		SetCurrentPriceValues prices = item.AddComponent<SetCurrentPriceValues>();
-		prices.m_iPriceOne = 300;
-		prices.m_iPriceTwo = 400;
-		prices.m_iPriceThree = 500;
+		prices.m_iPriceOne = first;
+		prices.m_iPriceTwo = first + step;
+		prices.m_iPriceThree = first + 2 * step;
 		item.AddComponent<CenterAnimation>().m_ptrItemPrice = item.transform.Find("UILabelCurrentPrice").GetComponent<UILabel>();
 		item.AddComponent<CollisionDetect>();
 		foreach (string bead in new[] { "UISpritebeadone", "UISpritebeadtwo", "UISpritebeadthree" })
@@ -218,6 +215,13 @@ public class MenuTests
 			item.transform.Find("PanelBeads/" + bead).GetComponent<UISprite>().enabled = false;
 		}
 		return item;
+	}
+
+	/// <summary>Fionna's golden sword, priced 300, 400 and 500; her shop's name says whose it is.</summary>
+	static GameObject StockGoldenSword(UIControllerMenu menu)
+	{
+		menu.m_UIShoppingforSwords.transform.parent.parent.name = "ShopFionna";
+		return Stock(menu.m_UIShoppingforSwords, "UIGridforSwordsFionna/ItemGoldenSword", "Swords", 300, 100);
 	}
 
 	static string Price(GameObject item) { return item.transform.Find("UILabelCurrentPrice").GetComponent<UILabel>().text; }
@@ -314,5 +318,42 @@ public class MenuTests
 		AudioSource[] sounds = Object.FindObjectsOfType<AudioSource>();
 		Assert.Equal("zloop", Assert.Single(sounds).clip.name);
 		Assert.Equal("MainMenuSound", sounds[0].tag);
+	}
+
+	[Fact]
+	public void Finns_shop_switches_tabs_and_buys_the_item_centred_in_view()
+	{
+		if (Launch.Elsewhere(this)) return;
+		Launch.Game();
+		PlayerPrefs.SetInt("finn_gems", 1000);
+		UIControllerMenu menu = Menu;
+		GameObject energy = Stock(menu.m_UIShoppingforPotionsFinn, "UIGridforPotionsFinn/ItemEnergy", "Potions", 400, 200);
+		energy.AddComponent<BoxCollider>();
+		Engine.Touch(1180, 100, new Vector2(1000, 100), new Vector2(850, 100), new Vector2(700, 100));
+		Engine.Frames(60);
+
+		Click("OnClickPlay");
+		Click("OnClickStoryShop");
+		Assert.True(Shown(menu.m_UIpanelShoppingforFinn) && !Shown(menu.m_UIpanelShopping));
+		Assert.Equal("1000", menu.gem_text_fionna.text);
+		Assert.True(menu.m_UIShoppingforSwordsFinn.activeSelf && !menu.m_UIShoppingforPotionsFinn.activeSelf);
+
+		Click("OnClickShoppingPotionsFinn");
+		Assert.True(menu.m_UIShoppingforPotionsFinn.activeSelf && !menu.m_UIShoppingforSwordsFinn.activeSelf);
+		Assert.False(menu.m_btnPotionsFinn.collider.enabled);
+		Assert.Same(energy, UIControllerMenu.g_passingShopObj);
+		Assert.Same(energy, CenterAnimation.CurrentItem());
+		Assert.Equal("ShopItemsAnim", energy.GetComponent<Animation>().m_played);
+		Assert.True(menu.m_btnBuyActiveFinn.activeSelf);
+
+		Click("OnClickShoppingBuy");
+		Assert.Equal(600, PlayerPrefs.GetInt("finn_gems"));
+		Assert.Equal(1, PlayerPrefs.GetInt("finn_po_0"));
+		Assert.Equal("600", Price(energy));
+
+		Click("OnClickShoppingSpecialsFinn");
+		Assert.True(menu.m_UIShoppingforSpecialPowersFinn.activeSelf && !menu.m_UIShoppingforPotionsFinn.activeSelf);
+		Click("OnClickShoppinSwordsFinn");
+		Assert.True(menu.m_UIShoppingforSwordsFinn.activeSelf && !menu.m_UIShoppingforSpecialPowersFinn.activeSelf);
 	}
 }
