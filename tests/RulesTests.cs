@@ -70,8 +70,6 @@ public class RulesTests
 		return heard;
 	}
 
-	static string Swipe(List<string> heard) { return heard.Find(h => h.Contains("SWIPE")); }
-
 	[Fact]
 	public void A_touch_is_a_tap_a_swipe_or_a_double_tap_by_its_path_and_timing()
 	{

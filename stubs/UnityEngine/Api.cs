@@ -146,9 +146,12 @@ namespace UnityEngine
 				Finish();
 				return;
 			}
-			if (m_wait is WaitForSeconds && Time.time < m_waitUntil) return;
-			if (m_wait is AsyncOperation && !((AsyncOperation)m_wait).isDone) return;
-			if (m_wait is Coroutine && !((Coroutine)m_wait).m_done) return;
+			if ((m_wait is WaitForSeconds && Time.time < m_waitUntil)
+				|| (m_wait is AsyncOperation && !((AsyncOperation)m_wait).isDone)
+				|| (m_wait is Coroutine && !((Coroutine)m_wait).m_done))
+			{
+				return;
+			}
 			m_wait = null;
 			while (m_stack.Count > 0)
 			{

@@ -1,10 +1,8 @@
 // Stand-in for the Unity engine (not the engine): components, scripts and their life cycle, and the
 // transform hierarchy.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {

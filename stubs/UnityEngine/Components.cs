@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (not the engine): camera, colliders, renderers, sound and animation
 // components and the immediate-mode GUI, which draw nothing.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (not the engine): a scene object holding components, with activation,
 // look-up by name and tag, and blank placeholders for content that the missing scenes would hold.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

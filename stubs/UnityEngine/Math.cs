@@ -95,11 +95,6 @@ namespace UnityEngine
 			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(half));
 		}
 
-		internal float zDegrees
-		{
-			get { return (float)(Math.Atan2(2 * (w * z + x * y), 1 - 2 * (y * y + z * z)) * 180.0 / Math.PI); }
-		}
-
 		internal Quaternion inverse { get { return new Quaternion(-x, -y, -z, w); } }
 
 		internal static Quaternion Mul(Quaternion a, Quaternion b)
