@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The scene table the engine would read from the scene files, which are not written: each root is a
-/// blank placeholder with the name, tag and scripts the game looks for.
+/// The scene and prefab table the engine would read from the scene and prefab files, which are not
+/// written: each root is a blank placeholder with the name, tag and scripts the game looks for, and each
+/// prefab holds the scripts, sprites, layers, tags and clips that the game's code expects of it.
 /// </summary>
 public static class Scenes
 {
@@ -28,8 +29,10 @@ public static class Scenes
 			new Engine.SceneRoot("InGameUI", null, typeof(InGameUIControllerMenu)) { Setup = LayOutGameMenu },
 		};
 		Engine.Prefabs["Prefabs/Common/MainDriver"] = new[] { typeof(Main) };
+		RegisterLevelPrefabs();
 	}
 
+	#region Menu scene
 	/// <summary>
 	/// The menu opens on the main panel; the other panels wait hidden. The hero buttons sit at the
 	/// bottom right, 100 pixels square, and the hero backgrounds are 1024 wide.
@@ -56,6 +59,18 @@ public static class Scenes
 		button.gameObject.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
 	}
 
+	/// <summary>The panel holds the two sound buttons and shows the one that the setting calls for.</summary>
+	static void SoundButtons(GameObject panel, GameObject off, GameObject on)
+	{
+		SoundButtonActivate activate = panel.AddComponent<SoundButtonActivate>();
+		activate.offButton = off;
+		activate.onButton = on;
+		off.transform.parent = panel.transform;
+		on.transform.parent = panel.transform;
+	}
+	#endregion
+
+	#region Game scene
 	/// <summary>The HUD's pause and game-over panels wait hidden.</summary>
 	static void LayOutHud(GameObject hud)
 	{
@@ -63,12 +78,16 @@ public static class Scenes
 		hud.transform.Find("Camera/Anchor/GameOverPanel").gameObject.SetActive(false);
 	}
 
-	/// <summary>The pause and game-over panels wait hidden.</summary>
+	/// <summary>The in-game menu works the HUD's own pause and game-over panels; the pause panel holds the sound buttons.</summary>
 	static void LayOutGameMenu(GameObject root)
 	{
 		InGameUIControllerMenu menu = root.GetComponent<InGameUIControllerMenu>();
-		menu.m_UIpanelPause.gameObject.SetActive(false);
-		menu.m_UIgameOverpanel.gameObject.SetActive(false);
+		Transform anchor = GameObject.FindWithTag("GameHud").transform.Find("Camera/Anchor");
+		Object.Destroy(menu.m_UIpanelPause.gameObject);
+		Object.Destroy(menu.m_UIgameOverpanel.gameObject);
+		menu.m_UIpanelPause = anchor.Find("PausePanel").GetComponent<UIPanel>();
+		menu.m_UIgameOverpanel = anchor.Find("GameOverPanel").GetComponent<UIPanel>();
+		SoundButtons(menu.m_UIpanelPause.gameObject, menu.m_ptrSoundOff, menu.m_ptrSoundOn);
 	}
 
 	/// <summary>The camera looks along +z from z = -10, one world unit a pixel, centred on the origin.</summary>
@@ -91,4 +110,139 @@ public static class Scenes
 		markers.LordMonoChromicorn_Idle.position = new Vector3(-350, 100, 0);
 		markers.LordMonoChromicorn_End.position = new Vector3(900, 100, 0);
 	}
+	#endregion
+
+	#region Level prefabs
+	/// <summary>
+	/// What the level's prefab files hold beyond the scripts that the code fetches itself: the collidable
+	/// sprites and their sizes, their layers where the code does not set them, the cutscenes', hints' and
+	/// effects' scripts and clips, and the backgrounds' scroll correction.
+	/// </summary>
+	static void RegisterLevelPrefabs()
+	{
+		// Enemies: a 100-pixel box; the code sets their layer and resizes the bats', birds' and burgers'.
+		foreach (string enemy in new[] { "BatOne", "BatTwo", "BirdOne", "BurgerOne", "BurgerTwo", "ButterflyOne", "ButterflyTwo", "ButterflyThree",
+			"Drone1", "DroneNormal", "DroneSmall", "DroneBig", "FairiesBlue", "FairiesOrange1", "FairiesOrange2", "FairiesOrange3",
+			"FairiesRed", "GumOne", "GumRed", "GumYellow" })
+		{
+			Engine.PrefabContent["Prefabs/Enemy/Enemy" + enemy] = prefab => Collidable(prefab, null, 100, 100);
+		}
+		// The black fairies come out of a red one and turn their box on after half a second.
+		Engine.Prefabs["Prefabs/Enemy/EnemyFairiesBlack"] = new[] { typeof(EnemyBlackFairyInit) };
+		Engine.PrefabContent["Prefabs/Enemy/EnemyFairiesBlack"] = prefab => Collidable(prefab, null, 100, 100).collider.enabled = false;
+
+		// The heroes are 150-pixel sprites standing on the ride's start; the code sizes their box in sprite units.
+		foreach (string body in new[] { "Prefabs/Player/FionnaBody", "Prefabs/Player/FinnBody" })
+		{
+			Engine.PrefabContent[body] = prefab =>
+			{
+				Collidable(prefab, null, 1, 1).transform.localScale = new Vector3(150, 150, 1);
+				prefab.transform.position = new Vector3(-350, 0, 0);
+			};
+		}
+		// The ride's box is sized by the code.
+		Engine.PrefabContent["Prefabs/PlayerRide/PlayerRide"] = prefab => Collidable(prefab, null, 1, 1);
+		Engine.PrefabContent["Prefabs/PowerUps/PowerUp"] = prefab => Collidable(prefab.transform.Find("Bg").gameObject, null, 120, 120);
+
+		// The specials and the swords' effects hurt the enemies they meet on their own layers.
+		Engine.Prefabs["Prefabs/PowerUps/Knife"] = new[] { typeof(Knife) };
+		Engine.PrefabContent["Prefabs/PowerUps/Knife"] = prefab => Collidable(prefab, "Knife", 40, 100);
+		Engine.Prefabs["Prefabs/PowerUps/FireBall"] = new[] { typeof(FireBall) };
+		Engine.PrefabContent["Prefabs/PowerUps/FireBall"] = prefab => Collidable(prefab, "FireBall", 80, 80);
+		Engine.Prefabs["Prefabs/PowerUps/missile"] = new[] { typeof(Bullet) };
+		Engine.PrefabContent["Prefabs/PowerUps/missile"] = prefab => Collidable(prefab, "Missile", 60, 30);
+		Engine.PrefabContent["Prefabs/PowerUps/Vampire"] = prefab => Collidable(prefab, "Vampire", 150, 150);
+		foreach (string lord in new[] { "Prefabs/PowerUps/LordMonochromicorn", "Prefabs/PowerUps/LordRainiCorn" })
+		{
+			Engine.PrefabContent[lord] = prefab => Collidable(prefab.transform.Find("LordColliderOT").gameObject, "LordPower", 300, 200);
+		}
+		Engine.PrefabContent["Prefabs/PowerUps/RootEffectLevelOne"] = prefab => Collidable(prefab, "Root", 1, 1).transform.localScale = new Vector3(300, 300, 1);
+		string[] crystals = { "One", "Two", "Three" };
+		for (int level = 0; level < crystals.Length; level++)
+		{
+			float size = 300 + 100 * level;
+			Engine.PrefabContent["Prefabs/PowerUps/CrystalSword" + "Level" + crystals[level]] = prefab => Collidable(prefab, "Crystal", size, size);
+		}
+		// The code stretches the sword trails' tagged boxes along the attack, in sprite units.
+		Engine.PrefabContent["Prefabs/PowerUps/GoldenSwordLevelOne"] = prefab => SwordTrail(prefab, "GoldenCollider", "Golden", 100);
+		Engine.PrefabContent["Prefabs/PowerUps/DemonSwordLevelOne"] = prefab => SwordTrail(prefab, "DemonCollider", "Demon", 1000);
+
+		// Each cutscene plays its camera clip, whose end event brings on the next one.
+		string[] parts = { "One", "Two", "Three" };
+		foreach (string part in parts)
+		{
+			CutScene("CutScene" + part, typeof(CutSceneAnimForCam), "OnAnimation" + part + "End");
+			CutScene("FinnCutScene" + part, typeof(CutSceneAnimForCamFinn), "OnFinnAnimation" + part + "End");
+		}
+		// A hint's hand plays its tap clip; at its end the hint goes and the next one comes.
+		foreach (string hint in new[] { "TapHint", "MultipleHint", "EnemyPassHint" })
+		{
+			Engine.PrefabContent["Prefabs/Hints/" + hint] = prefab => Clip(prefab.transform.Find("Hand").gameObject, typeof(AnimationCallBacks), 2f, "AnimationCompleted");
+		}
+		// The effects take themselves away at the end of their clips; the destroy effects wait hidden on their enemy.
+		foreach (string effect in new[] { "EnemyDestroyAnim", "SpecialDestroy" })
+		{
+			Engine.PrefabContent["Prefabs/Enemy/DestroyAnimations/" + effect] = prefab =>
+			{
+				Clip(prefab.transform.Find("Anim").gameObject, typeof(AnimHandler), 0.5f, "DestroyHitAnimation");
+				prefab.SetActive(false);
+			};
+		}
+		Engine.PrefabContent["Prefabs/Enemy/DestroyAnimations/ModHitEffect"] = prefab => Clip(prefab.transform.Find("Anim").gameObject, typeof(HitEffect), 0.5f, "DestroyHitAnimation");
+		Engine.PrefabContent["Prefabs/Attack/EnemyPassed"] = prefab => Clip(prefab.transform.Find("Anim").gameObject, typeof(EnemyPassed), 1f, "DestroyAnimation");
+
+		// The backgrounds' far layers are textured quads whose scale the correction fits.
+		foreach (string background in new[] { "Prefabs/Enviornment/BG", "Prefabs/Enviornment/BG_Finn" })
+		{
+			Engine.Prefabs[background] = new[] { typeof(ScrollCorrection) };
+			Engine.PrefabContent[background] = prefab =>
+			{
+				prefab.transform.Find("mountains").gameObject.AddComponent<Renderer>();
+				prefab.transform.Find("clouds").gameObject.AddComponent<Renderer>();
+			};
+		}
+	}
+
+	/// <summary>
+	/// Makes the holder a collidable sprite boxed at the given size in its own units, on the given layer
+	/// (none where the code sets it): Orthello's sprites collide through their box colliders.
+	/// </summary>
+	static GameObject Collidable(GameObject holder, string layer, float width, float height)
+	{
+		holder.AddComponent<OTAnimatingSprite>().collidable = true;
+		holder.GetComponent<BoxCollider>().size = new Vector3(width, height, 1);
+		if (layer != null)
+		{
+			holder.layer = LayerMask.NameToLayer(layer);
+		}
+		return holder;
+	}
+
+	/// <summary>A sword trail's tagged box, a sprite of the given width, which the code stretches as the hero attacks.</summary>
+	static void SwordTrail(GameObject prefab, string tag, string layer, float width)
+	{
+		GameObject box = prefab.transform.Find(tag).gameObject;
+		box.tag = tag;
+		Collidable(box, layer, 1, 1).transform.localScale = new Vector3(width, 100, 1);
+	}
+
+	/// <summary>A cutscene prefab, tagged with its name, carries the script that its camera clip's end event calls.</summary>
+	static void CutScene(string name, System.Type script, string endEvent)
+	{
+		Engine.PrefabContent["Prefabs/CutScenes/" + name] = prefab =>
+		{
+			prefab.tag = name;
+			Clip(prefab, script, 1.5f, endEvent);
+		};
+	}
+
+	/// <summary>The holder plays a clip of the given length, whose end event goes to the script beside it.</summary>
+	static void Clip(GameObject holder, System.Type script, float length, string endEvent)
+	{
+		holder.AddComponent(script);
+		Animator animator = holder.AddComponent<Animator>();
+		animator.m_length = length;
+		animator.m_endEvent = endEvent;
+	}
+	#endregion
 }

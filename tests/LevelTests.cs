@@ -13,10 +13,7 @@ public class LevelTests
 
 	static GameObject Hero { get { return GameObject.Find("Player"); } }
 
-	/// <summary>
-	/// Starts Fionna's level. Her body prefab is a collidable 200-pixel sprite, as the prefab file
-	/// would hold it.
-	/// </summary>
+	/// <summary>Starts Fionna's level from the menu's play buttons.</summary>
 	static void StartLevel(System.Action before = null)
 	{
 		Launch.Game();
@@ -24,27 +21,28 @@ public class LevelTests
 		{
 			before();
 		}
-		GameObject body = Resources.Load<GameObject>("Prefabs/Player/FionnaBody");
-		body.transform.localScale = new Vector3(200, 200, 1);
-		body.AddComponent<OTAnimatingSprite>().collidable = true;
 		Assert.True(Engine.Click("OnClickPlay"));
 		Engine.Frames(1);
 		Assert.True(Engine.Click("OnClickStoryPlay"));
 		Engine.Frames(2);
 	}
 
-	/// <summary>Waits for an enemy close to the hero and makes it a collidable 200-pixel sprite.</summary>
+	/// <summary>Whether the point is ahead of the hero, within a tap's reach, at about the hero's height.</summary>
+	static bool InReach(Vector3 point)
+	{
+		Vector3 hero = Hero.transform.position;
+		return point.x - hero.x > 100 && point.x - hero.x < 600 && Mathf.Abs(point.y - hero.y) < 200;
+	}
+
+	/// <summary>Waits for an enemy to come within reach of the hero.</summary>
 	static OTObject EnemyNearHero()
 	{
 		GameObject root = GameObject.Find("RootObject");
 		for (int frame = 0; frame < 600; frame++)
 		{
-			OTObject near = root.GetComponentsInChildren<OTObject>().FirstOrDefault(o => o.layer == LayerMask.NameToLayer("Enemies")
-				&& Vector3.Distance(o.transform.position, Hero.transform.position) < 250);
+			OTObject near = root.GetComponentsInChildren<OTObject>().FirstOrDefault(o => o.layer == LayerMask.NameToLayer("Enemies") && InReach(o.transform.position));
 			if (near != null)
 			{
-				near.transform.localScale = new Vector3(200, 200, 1);
-				near.collidable = true;
 				return near;
 			}
 			Engine.Frames(1);
@@ -94,8 +92,8 @@ public class LevelTests
 		Assert.True(enemy.Health < health);
 		Assert.Equal("0", Label(HUD + "Anchor - TopLeft/lbl_Scorepoints"));
 		Engine.Frames(60);
-		Assert.Equal("100", Label(HUD + "Anchor - TopLeft/lbl_Scorepoints"));
-		Assert.Equal("2", Label(HUD + "Anchor - Top/lbl_Gems"));
+		Assert.Equal((100 * Global.EnemyHitted).ToString(), Label(HUD + "Anchor - TopLeft/lbl_Scorepoints"));
+		Assert.True(int.Parse(Label(HUD + "Anchor - Top/lbl_Gems")) > 0);
 		Assert.Empty(Debug.s_errors);
 	}
 
@@ -123,37 +121,27 @@ public class LevelTests
 		Assert.True(done());
 	}
 
-	/// <summary>The cutscene prefabs carry their tags and the script their animation events call.</summary>
-	static void StockCutScenes()
-	{
-		foreach (string scene in new[] { "CutSceneOne", "CutSceneTwo", "CutSceneThree" })
-		{
-			GameObject prefab = Resources.Load<GameObject>("Prefabs/CutScenes/" + scene);
-			prefab.tag = scene;
-			prefab.AddComponent<CutSceneAnimForCam>();
-		}
-	}
-
 	[Fact]
-	public void Enemies_passing_the_left_edge_drain_energy_until_the_game_is_over()
+	public void Enemies_meeting_the_ride_drain_energy_until_the_game_is_over()
 	{
 		if (Launch.Elsewhere(this)) return;
 		StartLevel();
 
 		RunUntil(() => Global.PlayerEnergy < 100);
 		Assert.Equal(95, Global.PlayerEnergy);
-		Assert.NotNull(GameObject.Find("EnemyPassed(Clone)"));
+		// The enemy blew up on the ride; its effect goes at the end of its clip.
+		GameObject effect = GameObject.Find("destroyAnim");
+		Assert.NotNull(effect);
+		RunUntil(() => effect == null, 60);
 		RunUntil(() => Shown("Camera/Anchor/GameOverPanel"));
 		Assert.Equal(0, Global.PlayerEnergy);
 		Assert.False(Shown(HUD));
-		Assert.True(GameObject.Find("InGameUI").GetComponent<InGameUIControllerMenu>() != null);
 	}
 
 	[Fact]
-	public void A_fall_plays_the_cutscene_which_brings_a_new_hero_and_the_game_over_keeps_the_run()
+	public void A_fall_plays_the_cutscenes_which_bring_a_new_hero_and_the_game_over_keeps_the_run()
 	{
 		if (Launch.Elsewhere(this)) return;
-		StockCutScenes();
 		StartLevel();
 		PlayerPrefs.SetInt("fionna_gems", 40);
 		PlayerPrefs.SetInt("FionnaHighScore", 60);
@@ -164,33 +152,52 @@ public class LevelTests
 		Assert.False(hud.activeSelf);
 		Assert.Null(Hero);
 		Assert.Equal(1f, Camera.main.farClipPlane);
-		GameObject.FindWithTag("CutSceneOne").GetComponent<CutSceneAnimForCam>().OnAnimationOneEnd();
-		GameObject.FindWithTag("CutSceneTwo").GetComponent<CutSceneAnimForCam>().OnAnimationTwoEnd();
-		GameObject.FindWithTag("CutSceneThree").GetComponent<CutSceneAnimForCam>().OnAnimationThreeEnd();
-		Engine.Frames(2);
+		RunUntil(() => GameObject.Find("CutSceneThree(Clone)") != null, 300);
+		RunUntil(() => Hero != null, 300);
 		Assert.Null(GameObject.FindWithTag("CutSceneOne"));
 		Assert.Equal(1000f, Camera.main.farClipPlane);
 		Assert.True(hud.activeSelf);
 		Assert.Equal("PlayerRide(Clone)", Hero.transform.parent.name);
-		Assert.Equal("100", Label(HUD + "Anchor - TopLeft/lbl_Scorepoints"));
+		string points = Label(HUD + "Anchor - TopLeft/lbl_Scorepoints");
+		int gems = int.Parse(Label(HUD + "Anchor - Top/lbl_Gems"));
+		Assert.True(int.Parse(points) > 60 && gems > 0);
 
 		RunUntil(() => Shown("Camera/Anchor/GameOverPanel"));
 		string panel = "Camera/Anchor/GameOverPanel/Anchor - Center/Panel/";
-		Assert.Equal("100", Label(panel + "lbl_ScoreCount"));
-		Assert.Equal("2", Label(panel + "lbl_GemsCount"));
+		Assert.Equal(points, Label(panel + "lbl_ScoreCount"));
+		Assert.Equal(gems.ToString(), Label(panel + "lbl_GemsCount"));
 		Assert.Equal("New Best Score!", Label(panel + "lbl_HighScore"));
-		Assert.Equal(100, PlayerPrefs.GetInt("FionnaHighScore"));
-		Assert.Equal(42, PlayerPrefs.GetInt("fionna_gems"));
-		Assert.Contains("fionna_gems\tint\t42", System.IO.File.ReadAllLines(Engine.PrefsPath));
-		Assert.Equal(2, UIControllerMenu.g_iEarnedGems);
+		Assert.Equal(int.Parse(points), PlayerPrefs.GetInt("FionnaHighScore"));
+		Assert.Equal(40 + gems, PlayerPrefs.GetInt("fionna_gems"));
+		Assert.Contains("fionna_gems\tint\t" + (40 + gems), System.IO.File.ReadAllLines(Engine.PrefsPath));
+		Assert.Equal(gems, UIControllerMenu.g_iEarnedGems);
 
 		Assert.True(Engine.Click("OnClickNext"));
 		Engine.Frames(2);
 		UIControllerMenu menu = GameObject.Find("UI").GetComponent<UIControllerMenu>();
 		Assert.True(menu.m_UIpanelShopping.gameObject.activeSelf);
 		Assert.False(menu.m_UIpanelMainMenu.gameObject.activeSelf);
-		Engine.Frames(10);
-		Assert.Equal("42", menu.gem_text.text);
+		Engine.Frames(30);
+		Assert.Equal((40 + gems).ToString(), menu.gem_text.text);
+	}
+
+	[Fact]
+	public void Finns_fall_plays_his_cutscenes_which_bring_him_back_on_the_ride()
+	{
+		if (Launch.Elsewhere(this)) return;
+		StartLevel(() =>
+		{
+			Engine.Touch(1180, 100, new Vector2(1000, 100), new Vector2(850, 100), new Vector2(700, 100));
+			Engine.Frames(60);
+		});
+
+		Tap(new Vector3(500, 300, 0));
+		RunUntil(() => GameObject.Find("FinnCutSceneThree(Clone)") != null, 600);
+		Assert.Null(GameObject.FindWithTag("GameHud"));
+		RunUntil(() => Hero != null, 300);
+		Assert.Null(GameObject.FindWithTag("FinnCutSceneOne"));
+		Assert.NotNull(GameObject.FindWithTag("GameHud"));
+		Assert.Equal("PlayerRide(Clone)", Hero.transform.parent.name);
 	}
 
 	[Fact]
@@ -200,18 +207,23 @@ public class LevelTests
 		StartLevel(() => PlayerPrefs.SetInt("sw_0", 2));
 
 		RunUntil(() => GameObject.Find("PowerUp(Clone)") != null);
-		GameObject powerup = GameObject.Find("PowerUp(Clone)");
-		OTSprite bg = powerup.transform.Find("Bg").GetComponent<OTSprite>();
-		bg.transform.localScale = new Vector3(200, 200, 1);
-		bg.collidable = true;
+		Transform bg = GameObject.Find("PowerUp(Clone)").transform.Find("Bg");
 		Assert.Equal(0, Global.Weapon);
-		RunUntil(() => Vector3.Distance(bg.transform.position, Hero.transform.position) < 250);
-		Tap(bg.transform.position);
+		RunUntil(() => InReach(bg.position));
+		Tap(bg.position);
 		Engine.Frames(10);
 
 		Assert.Equal(1, Global.Weapon);
 		Assert.Equal(2, Global.WeaponPower);
 		Assert.True(Global.IsPowerCollected);
+
+		// Once the hero is free to swing again, the golden sword leaves its trail, whose box the code stretches.
+		RunUntil(() =>
+		{
+			Tap(new Vector3(300, 0, 0));
+			return GameObject.FindWithTag("GoldenCollider") != null;
+		}, 60);
+		Assert.Empty(Debug.s_errors);
 	}
 
 	[Fact]
@@ -224,7 +236,8 @@ public class LevelTests
 		Assert.True(Engine.Click("OnClickPause"));
 		Engine.Frames(1);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.True(menu.m_UIpanelPause.gameObject.activeSelf);
+		Assert.True(Shown("Camera/Anchor/PausePanel"));
+		Assert.True(menu.m_ptrSoundOff.activeInHierarchy && !menu.m_ptrSoundOn.activeSelf);
 		Assert.True(Hud("Camera/Anchor/PausePanel/Anchor - Left/FionnaTex").gameObject.activeSelf);
 		Assert.False(Hud("Camera/Anchor/PausePanel/Anchor - Left/FinnTex").gameObject.activeSelf);
 		Tap(new Vector3(500, 300, 0));
@@ -233,7 +246,7 @@ public class LevelTests
 		Assert.True(Engine.Click("OnClickResume"));
 		Engine.Frames(1);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.False(menu.m_UIpanelPause.gameObject.activeSelf);
+		Assert.False(Shown("Camera/Anchor/PausePanel"));
 		Tap(new Vector3(500, 300, 0));
 		Assert.Null(Hero.transform.parent);
 
@@ -250,6 +263,14 @@ public class LevelTests
 		Assert.True(menu.m_ptrSoundOn.activeSelf && !menu.m_ptrSoundOff.activeSelf);
 		Assert.True(Engine.Click("OnClickSoundOn"));
 		Assert.False(GameObject.FindWithTag("FionnaSound").GetComponent<AudioSource>().mute);
+
+		// Escape on the game-over panel does not pause.
+		Assert.True(Engine.Click("OnClickResume"));
+		EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_GAME_OVER);
+		Engine.Key(KeyCode.Escape);
+		Assert.True(Shown("Camera/Anchor/GameOverPanel"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Shown("Camera/Anchor/PausePanel"));
 	}
 
 	[Fact]
@@ -284,15 +305,14 @@ public class LevelTests
 		if (Launch.Elsewhere(this)) return;
 		StartLevel();
 
-		foreach (string hint in new[] { "TapHint", "MultipleHint", "EnemyPassHint" })
-		{
-			GameObject shown = GameObject.Find(hint + "(Clone)");
-			Assert.Equal("HintTapAnim", shown.GetComponentInChildren<Animator>().m_played);
-			shown.transform.Find("Hand").gameObject.AddComponent<AnimationCallBacks>().AnimationCompleted();
-			Engine.Frames(1);
-			Assert.Null(GameObject.Find(hint + "(Clone)"));
-		}
-		Assert.DoesNotContain(Object.FindObjectsOfType<Animator>(), a => a.name.Contains("Hint"));
+		Assert.Equal("HintTapAnim", GameObject.Find("TapHint(Clone)").GetComponentInChildren<Animator>().m_played);
+		RunUntil(() => GameObject.Find("MultipleHint(Clone)") != null, 200);
+		Assert.Null(GameObject.Find("TapHint(Clone)"));
+		RunUntil(() => GameObject.Find("EnemyPassHint(Clone)") != null, 200);
+		Assert.Null(GameObject.Find("MultipleHint(Clone)"));
+		RunUntil(() => GameObject.Find("EnemyPassHint(Clone)") == null, 200);
+		Engine.Frames(200);
+		Assert.Empty(Object.FindObjectsOfType<AnimationCallBacks>());
 	}
 
 	[Fact]
@@ -357,6 +377,8 @@ public class LevelTests
 		Engine.Frames(120);
 		Assert.NotNull(GameObject.Find("Knife(Clone)"));
 		Assert.NotNull(GameObject.Find("FireBall(Clone)"));
+		// The knives, fireballs and missiles have brought enemies down for points.
+		RunUntil(() => Label(HUD + "Anchor - TopLeft/lbl_Scorepoints") != "0", 240);
 
 		Collect(EPowerCategory.Specials, 4, 1);
 		Tap(new Vector3(400, 200, 0));

@@ -1,5 +1,6 @@
 // Stand-in for the Orthello 2D sprite plug-in (not Orthello): sprites on the transform, drawn nowhere,
-// and the collision between collidable sprites, checked once a frame.
+// and the collision between collidable sprites, checked once a frame through their box colliders in the
+// plane of the screen.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -20,7 +21,19 @@ public class OTObject : MonoBehaviour
 	public ObjectDelegate onExit;
 
 	public int depth { get; set; }
-	public bool collidable { get { return m_collidable; } set { m_collidable = value; } }
+	/// <summary>A collidable sprite collides through its box collider, which it is given if it has none.</summary>
+	public bool collidable
+	{
+		get { return m_collidable; }
+		set
+		{
+			m_collidable = value;
+			if (value && GetComponent<BoxCollider>() == null)
+			{
+				gameObject.AddComponent<BoxCollider>();
+			}
+		}
+	}
 	public OTObject collisionObject { get { return m_collisionObject; } }
 	public int layer { get { return gameObject.layer; } set { gameObject.layer = value; } }
 	public new string name { get { return gameObject.name; } set { gameObject.name = value; } }
@@ -58,7 +71,7 @@ public class OTObject : MonoBehaviour
 			return;
 		}
 		s_lastCollision = Time.time;
-		List<OTObject> sprites = FindObjectsOfType<OTObject>().Where(o => o.m_collidable).ToList();
+		List<OTObject> sprites = FindObjectsOfType<OTObject>().Where(o => o.m_collidable && o.GetComponent<BoxCollider>().enabled).ToList();
 		HashSet<string> now = new HashSet<string>();
 		for (int i = 0; i < sprites.Count; i++)
 		{
@@ -92,9 +105,10 @@ public class OTObject : MonoBehaviour
 
 	bool Overlaps(OTObject other)
 	{
-		Vector2 a = position, b = other.position;
-		Vector2 aSize = size, bSize = other.size;
-		return Mathf.Abs(a.x - b.x) * 2 <= Mathf.Abs(aSize.x) + Mathf.Abs(bSize.x) && Mathf.Abs(a.y - b.y) * 2 <= Mathf.Abs(aSize.y) + Mathf.Abs(bSize.y);
+		Vector3 aMin, aMax, bMin, bMax;
+		GetComponent<BoxCollider>().Bounds(out aMin, out aMax);
+		other.GetComponent<BoxCollider>().Bounds(out bMin, out bMax);
+		return aMin.x <= bMax.x && bMin.x <= aMax.x && aMin.y <= bMax.y && bMin.y <= aMax.y;
 	}
 
 	void Hit(OTObject other, bool entered)

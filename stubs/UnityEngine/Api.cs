@@ -222,9 +222,11 @@ namespace UnityEngine
 			Debug.Log("OpenURL " + url);
 		}
 
+		/// <summary>The preferences are written as the game quits, as the engine does.</summary>
 		public static void Quit()
 		{
 			Runtime.Broadcast("OnApplicationQuit");
+			PlayerPrefs.Save();
 			Runtime.s_quit = true;
 			Debug.Log("Quit");
 		}
@@ -298,6 +300,11 @@ namespace UnityEngine
 					{
 						prefab.AddComponent(script);
 					}
+				}
+				Action<GameObject> content;
+				if (Engine.PrefabContent.TryGetValue(path, out content))
+				{
+					content(prefab);
 				}
 				asset = prefab;
 			}

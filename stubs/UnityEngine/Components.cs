@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not the engine): camera, colliders, renderers, sound and animation
 // components and the immediate-mode GUI, which draw nothing.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -73,7 +74,7 @@ namespace UnityEngine
 
 		public BoxCollider() { size = new Vector3(1, 1, 1); }
 
-		void Bounds(out Vector3 min, out Vector3 max)
+		internal void Bounds(out Vector3 min, out Vector3 max)
 		{
 			Vector3 scale = transform.lossyScale;
 			Vector3 middle = transform.TransformPoint(center);
@@ -174,11 +175,50 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>
+	/// Plays a clip that was never written: the scene table gives its length and the event at its end.
+	/// Once the clip has played for its length in game time, counted from when the animator is enabled
+	/// or plays, the event is sent to the scripts beside it, as the engine sends animation events.
+	/// </summary>
 	public class Animator : Behaviour
 	{
 		internal string m_played;
+		internal float m_length;
+		internal string m_endEvent;
+		float m_playedFor;
+		bool m_ended;
 
-		public void Play(string stateName) { m_played = stateName; }
+		public void Play(string stateName)
+		{
+			m_played = stateName;
+			Restart();
+		}
+
+		internal override void Activated() { Restart(); }
+
+		void Restart()
+		{
+			m_playedFor = 0f;
+			m_ended = false;
+		}
+
+		/// <summary>Called once a frame; a clip plays on only while its object is active.</summary>
+		internal void Advance()
+		{
+			if (m_endEvent == null || m_ended || !enabled || !gameObject.activeInHierarchy)
+			{
+				return;
+			}
+			m_playedFor += Time.deltaTime;
+			if (m_playedFor >= m_length)
+			{
+				m_ended = true;
+				foreach (MonoBehaviour script in gameObject.m_components.OfType<MonoBehaviour>().Where(b => b.m_live).ToList())
+				{
+					Runtime.Send(script, m_endEvent);
+				}
+			}
+		}
 	}
 
 	public class GUIStyleState

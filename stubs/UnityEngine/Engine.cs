@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not the engine): what the start (example/) and the tests use to play
-// the engine's part: the scene table, frames, touches, keys, button presses and the network setting.
+// the engine's part: the scene and prefab table, frames, touches, keys, button presses and the network setting.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +26,9 @@ namespace UnityEngine
 
 		/// <summary>Prefab path under Resources to the scripts the prefab carries.</summary>
 		public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>();
+
+		/// <summary>Prefab path to what the prefab file holds beyond its scripts: children, sizes, layers, tags and clips.</summary>
+		public static readonly Dictionary<string, Action<GameObject>> PrefabContent = new Dictionary<string, Action<GameObject>>();
 
 		/// <summary>Where PlayerPrefs.Save keeps the preferences, read again at the next start.</summary>
 		public static string PrefsPath = "playerprefs.txt";

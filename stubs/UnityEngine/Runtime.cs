@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not the engine): the frame loop that calls the scripts' messages, runs
-// coroutines, invokes, destruction, contacts and scene loads.
+// coroutines, invokes, animation events, destruction, contacts and scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -104,6 +104,10 @@ namespace UnityEngine
 					Send(call.m_target, call.m_method);
 				}
 			}
+			foreach (Animator animator in s_objects.Where(g => g.activeInHierarchy).SelectMany(g => g.m_components.OfType<Animator>()).ToList())
+			{
+				animator.Advance();
+			}
 			Contacts();
 			foreach (MonoBehaviour behaviour in Live().Where(b => b.m_started))
 			{
@@ -169,7 +173,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Drops every root not kept across loads, builds the scene's roots, then tells the scripts.</summary>
+		/// <summary>Drops every root not kept across loads, builds the scene's roots, wakes them, then tells the scripts.</summary>
 		internal static void LoadNow(int level)
 		{
 			foreach (GameObject root in s_objects.Where(g => g.transform.parentRaw == null && !g.m_keepOnLoad).ToList())
@@ -178,7 +182,7 @@ namespace UnityEngine
 			}
 			s_pendingDestroy.RemoveAll(p => p.Value.m_destroyed);
 			s_coroutines.RemoveAll(c => c.m_owner.m_destroyed);
-			List<GameObject> roots = new List<GameObject>();
+			int first = s_objects.Count;
 			Engine.SceneRoot[] table;
 			if (Engine.Scenes.TryGetValue(level, out table))
 			{
@@ -196,11 +200,11 @@ namespace UnityEngine
 						entry.Setup(root);
 					}
 					s_building = false;
-					roots.Add(root);
 				}
 			}
 			Application.s_loadedLevel = level;
-			foreach (GameObject root in roots)
+			// The roots wake, and with them the objects that their scripts link in the inspector.
+			foreach (GameObject root in s_objects.Skip(first).Where(g => g.transform.parentRaw == null).ToList())
 			{
 				root.Activated();
 			}
