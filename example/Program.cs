@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Starts the game as the engine would, then follows the steps on the command line:
 ///   frames N | click Handler | tap X Y | drag X1 Y1 X2 Y2 | key Escape | offline
-/// and prints what the screen shows: the active labels and the saved preferences.
+/// and prints what the screen shows: the active panels and labels, and the saved preferences.
 /// </summary>
 public static class Program
 {
@@ -46,6 +46,11 @@ public static class Program
 			}
 		}
 
+		Console.WriteLine("-- panels");
+		foreach (UIPanel panel in Engine.Live<UIPanel>())
+		{
+			Console.WriteLine(panel.name);
+		}
 		Console.WriteLine("-- labels");
 		foreach (UILabel label in Engine.Live<UILabel>())
 		{

@@ -14,8 +14,8 @@ public static class Scenes
 	{
 		Engine.Scenes[MENU] = new[]
 		{
-			new Engine.SceneRoot("Init", null, typeof(MainInit)),
-			new Engine.SceneRoot("UI", null, typeof(UIControllerMenu), typeof(PlayHaven.PlayHavenContentRequester)) { Setup = LayOutMenu },
+			new Engine.SceneRoot("Init", null, typeof(MainInit), typeof(AnalyticsInit)),
+			new Engine.SceneRoot("UI", null, typeof(UIControllerMenu), typeof(PlayHaven.PlayHavenContentRequester), typeof(UIRoot), typeof(UIRootAdjustment)) { Setup = LayOutMenu },
 			new Engine.SceneRoot("Main Camera", "MainCamera", typeof(Camera)) { Setup = PlaceCamera },
 		};
 		Engine.Scenes[GAME] = new[]
@@ -35,7 +35,8 @@ public static class Scenes
 	#region Menu scene
 	/// <summary>
 	/// The menu opens on the main panel; the other panels wait hidden. The hero buttons sit at the
-	/// bottom right, 100 pixels square, and the hero backgrounds are 1024 wide.
+	/// bottom right, 100 pixels square, and the hero backgrounds are 1024 wide. The settings panel holds
+	/// the sound buttons, the main panel its stretch-corrected art, and each hero's shop its three tabs.
 	/// </summary>
 	static void LayOutMenu(GameObject ui)
 	{
@@ -50,6 +51,10 @@ public static class Scenes
 		menu.m_mainMenuFinnBG.width = 1024;
 		PlaceButton(menu.m_btnFinn, "btnFinn");
 		PlaceButton(menu.m_btnFionna, "btnFionna");
+		SoundButtons(menu.m_UIpanelSettings.gameObject, menu.m_btnSoundOff.gameObject, menu.m_btnSoundOn.gameObject);
+		menu.m_UIpanelMainMenu.transform.Find("Anchor - Center/Panel").gameObject.AddComponent<MainMenuStreachCorrection>();
+		StockShop(menu.m_UIpanelShopping, "Fionna", menu.m_UIShoppingforSwords, menu.m_UIShoppingforPotions, menu.m_UIShoppingforSpecialPowersFionna);
+		StockShop(menu.m_UIpanelShoppingforFinn, "Finn", menu.m_UIShoppingforSwordsFinn, menu.m_UIShoppingforPotionsFinn, menu.m_UIShoppingforSpecialPowersFinn);
 	}
 
 	static void PlaceButton(UIButton button, string tag)
@@ -67,6 +72,54 @@ public static class Scenes
 		activate.onButton = on;
 		off.transform.parent = panel.transform;
 		on.transform.parent = panel.transform;
+	}
+
+	/// <summary>
+	/// A hero's shop: its name says whose it is (SetCurrentPriceValues reads it), and its anchor holds
+	/// the swords, potions and specials tabs. Fionna's first prices are the factors times 100, Finn's
+	/// times 200, as Helper.ResetGame writes them; each level adds the same again.
+	/// </summary>
+	static void StockShop(UIPanel shop, string hero, GameObject swords, GameObject potions, GameObject specials)
+	{
+		shop.name = "Shop" + hero;
+		int step = hero == "Finn" ? 200 : 100;
+		StockTab(shop, swords, "UIGridforSwords" + hero, "Swords", step, "GoldenSword", 3, "RootSword", 6, "CrystalSword", 9, "DemonSword", 12);
+		StockTab(shop, potions, "UIGridforPotions" + hero, "Potions", step, "Energy", 2, "Flight", 3, "Freeze", 4, "Flight2", 5, "Flight3", 6);
+		StockTab(shop, specials, "UIGridforSpecials" + hero, "Specials", step, "KnifeStorm", 10, "Fireballs", 15, "Neptr", 20,
+			hero == "Finn" ? "Marc" : "Marsh", 25, hero == "Finn" ? "Lord" : "LordMonocromicorn", 30);
+	}
+
+	/// <summary>
+	/// A draggable tab whose centring grid holds the items, the first at the centre of the screen (the
+	/// world origin) and the next ones 300 pixels apart to its right. Each item is tagged with its tab,
+	/// boxed for the raycasts, priced, its price label linked and its beads unlit.
+	/// </summary>
+	static void StockTab(UIPanel shop, GameObject tab, string grid, string tag, int step, params object[] items)
+	{
+		tab.transform.parent = shop.transform.Find("Anchor");
+		tab.AddComponent<UIDraggablePanel>();
+		Transform row = tab.transform.Find(grid);
+		row.gameObject.AddComponent<UICenterOnChild>();
+		for (int i = 0; i < items.Length; i += 2)
+		{
+			GameObject item = row.Find("Item" + items[i]).gameObject;
+			item.tag = tag;
+			item.transform.localPosition = new Vector3(300 * (i / 2), 0, 0);
+			item.AddComponent<BoxCollider>().size = new Vector3(200, 200, 1);
+			SetCurrentPriceValues prices = item.AddComponent<SetCurrentPriceValues>();
+			prices.m_iPriceOne = (int)items[i + 1] * step;
+			prices.m_iPriceTwo = prices.m_iPriceOne + step;
+			prices.m_iPriceThree = prices.m_iPriceTwo + step;
+			CenterAnimation centre = item.AddComponent<CenterAnimation>();
+			// The inspector's blank label gives way to the item's own price label.
+			Object.Destroy(centre.m_ptrItemPrice.gameObject);
+			centre.m_ptrItemPrice = item.transform.Find("UILabelCurrentPrice").GetComponent<UILabel>();
+			item.AddComponent<CollisionDetect>();
+			foreach (string bead in new[] { "UISpritebeadone", "UISpritebeadtwo", "UISpritebeadthree" })
+			{
+				item.transform.Find("PanelBeads/" + bead).GetComponent<UISprite>().enabled = false;
+			}
+		}
 	}
 	#endregion
 

@@ -89,6 +89,7 @@ public class MenuTests
 
 		Engine.Key(KeyCode.Escape);
 		Assert.True(Engine.HasQuit);
+		Assert.Contains("SelectedGame\tstring\tFionna", File.ReadAllLines(Engine.PrefsPath));
 	}
 
 	[Fact]
@@ -97,6 +98,9 @@ public class MenuTests
 		if (Launch.Elsewhere(this)) return;
 		Launch.Game();
 		AudioSource music = GameObject.FindWithTag("MainMenuSound").GetComponent<AudioSource>();
+		Click("OnClickMenu");
+		Click("OnClickSettings");
+		Assert.True(Menu.m_btnSoundOff.gameObject.activeInHierarchy && !Menu.m_btnSoundOn.gameObject.activeSelf);
 
 		Click("OnClickSoundOff");
 		Assert.Equal(1, PlayerPrefs.GetInt("FionaSound"));
@@ -104,14 +108,6 @@ public class MenuTests
 		Assert.True(music.mute);
 		Assert.True(Menu.m_btnSoundOn.gameObject.activeSelf && !Menu.m_btnSoundOff.gameObject.activeSelf);
 		Assert.True(SoundManager.SharedInstance.PlayClip("Audio/ztink", 1f, false).mute);
-
-		GameObject buttons = new GameObject("sound buttons");
-		buttons.SetActive(false);
-		SoundButtonActivate activate = buttons.AddComponent<SoundButtonActivate>();
-		activate.offButton = new GameObject("off");
-		activate.onButton = new GameObject("on");
-		buttons.SetActive(true);
-		Assert.True(activate.onButton.activeSelf && !activate.offButton.activeSelf);
 
 		Click("OnClickSoundOn");
 		Assert.Equal(0, PlayerPrefs.GetInt("FionaSound"));
@@ -195,33 +191,13 @@ public class MenuTests
 		Assert.Equal(2, Application.s_openedUrls.Count);
 	}
 
-	/// <summary>
-	/// Stocks a shop tab, hidden until the shop opens, with one item as the scene holds it: tagged,
-	/// priced for its three levels, its price label linked and its beads unlit.
-	/// </summary>
-	static GameObject Stock(GameObject tab, string path, string tag, int first, int step)
-	{
-		tab.SetActive(false);
-		GameObject item = tab.transform.Find(path).gameObject;
-		item.tag = tag;
-		SetCurrentPriceValues prices = item.AddComponent<SetCurrentPriceValues>();
-		prices.m_iPriceOne = first;
-		prices.m_iPriceTwo = first + step;
-		prices.m_iPriceThree = first + 2 * step;
-		item.AddComponent<CenterAnimation>().m_ptrItemPrice = item.transform.Find("UILabelCurrentPrice").GetComponent<UILabel>();
-		item.AddComponent<CollisionDetect>();
-		foreach (string bead in new[] { "UISpritebeadone", "UISpritebeadtwo", "UISpritebeadthree" })
-		{
-			item.transform.Find("PanelBeads/" + bead).GetComponent<UISprite>().enabled = false;
-		}
-		return item;
-	}
+	static GameObject Item(GameObject tab, string path) { return tab.transform.Find(path).gameObject; }
 
-	/// <summary>Fionna's golden sword, priced 300, 400 and 500; her shop's name says whose it is.</summary>
-	static GameObject StockGoldenSword(UIControllerMenu menu)
+	/// <summary>A finger drags the shop's items 300 pixels, one item's width, to the left.</summary>
+	static void DragToNextItem()
 	{
-		menu.m_UIShoppingforSwords.transform.parent.parent.name = "ShopFionna";
-		return Stock(menu.m_UIShoppingforSwords, "UIGridforSwordsFionna/ItemGoldenSword", "Swords", 300, 100);
+		Engine.Touch(640, 360, new Vector2(540, 360), new Vector2(440, 360), new Vector2(340, 360));
+		Engine.Frames(1);
 	}
 
 	static string Price(GameObject item) { return item.transform.Find("UILabelCurrentPrice").GetComponent<UILabel>().text; }
@@ -235,7 +211,7 @@ public class MenuTests
 		Launch.Game();
 		PlayerPrefs.SetInt("fionna_gems", 350);
 		PlayerPrefs.SetInt("sw_0", 1);
-		GameObject sword = StockGoldenSword(Menu);
+		GameObject sword = Item(Menu.m_UIShoppingforSwords, "UIGridforSwordsFionna/ItemGoldenSword");
 
 		Click("OnClickPlay");
 		Click("OnClickStoryShop");
@@ -267,37 +243,41 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Buying_deducts_gems_saves_the_level_lights_a_bead_and_a_dear_item_buys_nothing()
+	public void Buying_deducts_gems_saves_the_level_lights_a_bead_up_to_max_and_a_dear_item_buys_nothing()
 	{
 		if (Launch.Elsewhere(this)) return;
 		Launch.Game();
-		PlayerPrefs.SetInt("fionna_gems", 1000);
-		GameObject sword = StockGoldenSword(Menu);
+		PlayerPrefs.SetInt("fionna_gems", 1500);
+		GameObject sword = Item(Menu.m_UIShoppingforSwords, "UIGridforSwordsFionna/ItemGoldenSword");
 		Click("OnClickPlay");
 		Click("OnClickStoryShop");
 		Assert.True(Menu.m_btnBuyActive.activeSelf);
 
 		Click("OnClickShoppingBuy");
-		Assert.Equal(700, PlayerPrefs.GetInt("fionna_gems"));
+		Assert.Equal(1200, PlayerPrefs.GetInt("fionna_gems"));
 		Assert.Equal(1, PlayerPrefs.GetInt("sw_0"));
 		Assert.True(Bead(sword, "UISpritebeadone"));
 		Assert.Equal("400", Price(sword));
 		Assert.Equal("400", PlayerPrefs.GetString("GoldenSwordfionna"));
 
 		Click("OnClickShoppingBuy");
+		Assert.False(Bead(sword, "UISpritebeadthree"));
 		Click("OnClickShoppingBuy");
 		Assert.Equal(300, PlayerPrefs.GetInt("fionna_gems"));
-		Assert.Equal(2, PlayerPrefs.GetInt("sw_0"));
-		Assert.False(Bead(sword, "UISpritebeadthree"));
-		Assert.Equal("500", Price(sword));
-
-		PlayerPrefs.SetInt("fionna_gems", 500);
-		Click("OnClickShoppingBuy");
-		Assert.Equal(0, PlayerPrefs.GetInt("fionna_gems"));
 		Assert.Equal(3, PlayerPrefs.GetInt("sw_0"));
 		Assert.True(Bead(sword, "UISpritebeadthree"));
 		Assert.Equal("MAX", Price(sword));
 		Assert.False(Menu.m_btnBuyActive.activeSelf || Menu.m_btnBuyInactive.activeSelf);
+
+		// The next sword, brought to the centre, costs 600: too dear for the 300 left.
+		DragToNextItem();
+		GameObject root = Item(Menu.m_UIShoppingforSwords, "UIGridforSwordsFionna/ItemRootSword");
+		Assert.Same(root, CenterAnimation.CurrentItem());
+		Assert.True(Menu.m_btnBuyInactive.activeSelf && !Menu.m_btnBuyActive.activeSelf);
+		Click("OnClickShoppingBuy");
+		Assert.Equal(300, PlayerPrefs.GetInt("fionna_gems"));
+		Assert.Equal(0, PlayerPrefs.GetInt("sw_1"));
+		Assert.Equal("600", Price(root));
 	}
 
 	[Fact]
@@ -327,8 +307,7 @@ public class MenuTests
 		Launch.Game();
 		PlayerPrefs.SetInt("finn_gems", 1000);
 		UIControllerMenu menu = Menu;
-		GameObject energy = Stock(menu.m_UIShoppingforPotionsFinn, "UIGridforPotionsFinn/ItemEnergy", "Potions", 400, 200);
-		energy.AddComponent<BoxCollider>();
+		GameObject energy = Item(menu.m_UIShoppingforPotionsFinn, "UIGridforPotionsFinn/ItemEnergy");
 		Engine.Touch(1180, 100, new Vector2(1000, 100), new Vector2(850, 100), new Vector2(700, 100));
 		Engine.Frames(60);
 
@@ -342,14 +321,20 @@ public class MenuTests
 		Assert.True(menu.m_UIShoppingforPotionsFinn.activeSelf && !menu.m_UIShoppingforSwordsFinn.activeSelf);
 		Assert.False(menu.m_btnPotionsFinn.collider.enabled);
 		Assert.Same(energy, UIControllerMenu.g_passingShopObj);
-		Assert.Same(energy, CenterAnimation.CurrentItem());
 		Assert.Equal("ShopItemsAnim", energy.GetComponent<Animation>().m_played);
-		Assert.True(menu.m_btnBuyActiveFinn.activeSelf);
+		Assert.Equal("400", Price(energy));
 
+		// A drag brings the flight potion, 600 for Finn, to the centre, and buy buys it.
+		DragToNextItem();
+		GameObject flight = Item(menu.m_UIShoppingforPotionsFinn, "UIGridforPotionsFinn/ItemFlight");
+		Assert.Same(flight, UIControllerMenu.g_passingShopObj);
+		Assert.Equal("ShopItemAnimIdle", energy.GetComponent<Animation>().m_played);
+		Assert.True(menu.m_btnBuyActiveFinn.activeSelf);
 		Click("OnClickShoppingBuy");
-		Assert.Equal(600, PlayerPrefs.GetInt("finn_gems"));
-		Assert.Equal(1, PlayerPrefs.GetInt("finn_po_0"));
-		Assert.Equal("600", Price(energy));
+		Assert.Equal(400, PlayerPrefs.GetInt("finn_gems"));
+		Assert.Equal(1, PlayerPrefs.GetInt("finn_po_1"));
+		Assert.Equal("800", Price(flight));
+		Assert.True(Bead(flight, "UISpritebeadone"));
 
 		Click("OnClickShoppingSpecialsFinn");
 		Assert.True(menu.m_UIShoppingforSpecialPowersFinn.activeSelf && !menu.m_UIShoppingforPotionsFinn.activeSelf);

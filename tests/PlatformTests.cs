@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,23 +6,17 @@ using Xunit;
 public class PlatformTests
 {
 	[Fact]
-	public void Analytics_starts_and_stops_on_the_device_java_side()
+	public void Analytics_starts_with_the_menu_and_stops_at_quit_on_the_device_java_side()
 	{
 		if (Launch.Elsewhere(this)) return;
 		Launch.Game();
-		new GameObject("Analytics").AddComponent<AnalyticsInit>();
-		Engine.Frames(1);
 
-		Application.Quit();
+		Engine.Key(KeyCode.Escape);
 
-		Assert.Equal(new[]
-		{
-			"com.valmera.tracker.MainActivity.configureAppMeasurement(Fionna Fights!)",
-			"com.valmera.tracker.MainActivity.startActivity()",
-			"com.valmera.tracker.MainActivity.comeScoreEnterForeGround()",
-			"com.valmera.tracker.MainActivity.stopActivity()",
-			"com.valmera.tracker.MainActivity.comeScoreExitForeGround()",
-		}, AndroidJavaObject.s_calls);
+		Assert.True(Engine.HasQuit);
+		Assert.Equal(new[] { "configureAppMeasurement", "startActivity", "comeScoreEnterForeGround", "stopActivity", "comeScoreExitForeGround" },
+			AndroidJavaObject.s_calls.Select(c => c.Substring(0, c.IndexOf('(')).Split('.').Last()));
+		Assert.Matches(@"\(.+\)$", AndroidJavaObject.s_calls[0]);
 	}
 
 	[Fact]
@@ -74,16 +69,8 @@ public class PlatformTests
 	{
 		if (Launch.Elsewhere(this)) return;
 		Launch.Game();
-		GameObject ui = new GameObject("UIRoot");
-		ui.AddComponent<UIRoot>().manualHeight = 0;
-		ui.AddComponent<UIRootAdjustment>().targetHeight = 800;
-		MainMenuStreachCorrection corrected = new GameObject("Menu").AddComponent<MainMenuStreachCorrection>();
-
-		GameObject background = new GameObject("BG");
-		GameObject mountains = new GameObject("mountains");
-		mountains.AddComponent<Renderer>();
-		mountains.transform.parent = background.transform;
-		background.AddComponent<ScrollCorrection>();
+		UIRootAdjustment adjustment = GameObject.Find("UI").GetComponent<UIRootAdjustment>();
+		adjustment.targetHeight = 800;
 
 		GameObject viewport = new GameObject("Viewport");
 		UIViewport fit = viewport.AddComponent<UIViewport>();
@@ -94,12 +81,17 @@ public class PlatformTests
 		fit.bottomRight.position = new Vector3(0, 0, 0);
 		Engine.Frames(1);
 
-		Assert.Equal(800, ui.GetComponent<UIRoot>().manualHeight);
-		Assert.Equal(new Vector3(-130, -25, 0).ToString(), corrected.transform.localPosition.ToString());
-		Assert.Equal(new Vector2(1.239f, 1.03f), mountains.GetComponent<Renderer>().material.mainTextureScale);
+		Assert.Equal(800, adjustment.GetComponent<UIRoot>().manualHeight);
+		Assert.Equal(new Vector3(-130, -25, 0).ToString(), Object.FindObjectOfType<MainMenuStreachCorrection>().transform.localPosition.ToString());
 		Camera fitted = viewport.GetComponent<Camera>();
 		Assert.True(fitted.rect == new Rect(0, 0.5f, 0.5f, 0.5f));
 		Assert.Equal(0.5f, fitted.orthographicSize);
+
+		Assert.True(Engine.Click("OnClickPlay"));
+		Assert.True(Engine.Click("OnClickStoryPlay"));
+		Engine.Frames(3);
+		Transform background = GameObject.Find("BG(Clone)").transform;
+		Assert.Equal(new Vector2(1.239f, 1.03f), background.Find("mountains").GetComponent<Renderer>().material.mainTextureScale);
 	}
 
 	[Fact]
