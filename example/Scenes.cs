@@ -210,19 +210,18 @@ public static class Scenes
 			Engine.PrefabContent[lord] = prefab => Collidable(prefab.transform.Find("LordColliderOT").gameObject, "LordPower", 300, 200);
 		}
 		Engine.PrefabContent["Prefabs/PowerUps/RootEffectLevelOne"] = prefab => Collidable(prefab, "Root", 1, 1).transform.localScale = new Vector3(300, 300, 1);
-		string[] crystals = { "One", "Two", "Three" };
-		for (int level = 0; level < crystals.Length; level++)
+		string[] ordinals = { "One", "Two", "Three" };
+		for (int level = 0; level < ordinals.Length; level++)
 		{
 			float size = 300 + 100 * level;
-			Engine.PrefabContent["Prefabs/PowerUps/CrystalSword" + "Level" + crystals[level]] = prefab => Collidable(prefab, "Crystal", size, size);
+			Engine.PrefabContent["Prefabs/PowerUps/CrystalSwordLevel" + ordinals[level]] = prefab => Collidable(prefab, "Crystal", size, size);
 		}
 		// The code stretches the sword trails' tagged boxes along the attack, in sprite units.
 		Engine.PrefabContent["Prefabs/PowerUps/GoldenSwordLevelOne"] = prefab => SwordTrail(prefab, "GoldenCollider", "Golden", 100);
 		Engine.PrefabContent["Prefabs/PowerUps/DemonSwordLevelOne"] = prefab => SwordTrail(prefab, "DemonCollider", "Demon", 1000);
 
 		// Each cutscene plays its camera clip, whose end event brings on the next one.
-		string[] parts = { "One", "Two", "Three" };
-		foreach (string part in parts)
+		foreach (string part in ordinals)
 		{
 			CutScene("CutScene" + part, typeof(CutSceneAnimForCam), "OnAnimation" + part + "End");
 			CutScene("FinnCutScene" + part, typeof(CutSceneAnimForCamFinn), "OnFinnAnimation" + part + "End");
