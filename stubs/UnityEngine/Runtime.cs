@@ -104,7 +104,7 @@ namespace UnityEngine
 					Send(call.m_target, call.m_method);
 				}
 			}
-			foreach (Animator animator in s_objects.Where(g => g.activeInHierarchy).SelectMany(g => g.m_components.OfType<Animator>()).ToList())
+			foreach (Animator animator in s_objects.SelectMany(g => g.m_components.OfType<Animator>()).ToList())
 			{
 				animator.Advance();
 			}
