@@ -15,9 +15,9 @@ public class AsynchrounousLoader : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		LoaderImage 	= (Texture2D)Resources.Load("/Textures/loadingImage");
-		SeekBarOutline 	= (Texture2D)Resources.Load("/Textures/SeekBarOutline");
-		SeekBarFiller 	= (Texture2D)Resources.Load("/Textures/SeekBarFiller");
+		LoaderImage 	= (Texture2D)Resources.Load("Textures/loadingImage");
+		SeekBarOutline 	= (Texture2D)Resources.Load("Textures/SeekBarOutline");
+		SeekBarFiller 	= (Texture2D)Resources.Load("Textures/SeekBarFiller");
 	}
 
 	public void LoadLevel(int sceneNumber)

@@ -352,9 +352,6 @@ public class HUDController : EventListener
                     PlayerPrefs.SetInt("finn_gems", PlayerPrefs.GetInt("finn_gems") + m_iGems);
                 }
 
-                // Save writes the gem total to disk right away. High-score writes made later in
-                // this case are only stored in PlayerPrefs and are not saved here.
-                PlayerPrefs.Save();
                 m_lGameOverPoints.text = string.Empty + m_iPoints;
                 m_lGameOverGemsCount.text = string.Empty + m_iGems;
                
@@ -398,6 +395,9 @@ public class HUDController : EventListener
                         
                     }                   
                 }
+
+                // Save writes the gem total and the high score to disk right away.
+                PlayerPrefs.Save();
                 break;
         }
     }

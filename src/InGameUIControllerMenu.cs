@@ -22,10 +22,9 @@ public class InGameUIControllerMenu : MonoBehaviour, EventListener
 	}
 
 	/// <summary>
-	/// Unity does not call a method named Destroy, so these listeners stay registered unless this
-	/// is invoked directly.
+	/// The listeners go with the scene that holds this menu.
 	/// </summary>
-	void	Destroy()
+	void	OnDestroy()
 	{
 		m_bGameOver = false;
 		UnRegisterEvents();

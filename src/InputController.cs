@@ -159,11 +159,6 @@ public class InputController
                             m_validSwipe = false;
                         }
 
-
-                        // This line sets the flag back to true unconditionally, so a change of
-                        // direction during the drag never cancels the swipe.
-                        m_validSwipe = true;
-
                         // A drag reaching 100 px fires a swipe in the middle of the touch. The
                         // flag is then cleared, so the end of the touch reports a tap, not a
                         // second swipe.

@@ -134,8 +134,7 @@ public class Main : MonoBehaviour, EventListener
 	}
 	
 	/// <summary>
-	/// Both landscape device orientations set LandscapeLeft, so the screen does not follow the
-	/// device into LandscapeRight.
+	/// The screen follows the device into either landscape orientation.
 	/// </summary>
 	void CheckandUpdateorientation()
 	{
@@ -147,7 +146,7 @@ public class Main : MonoBehaviour, EventListener
 		}
 		else if(device == DeviceOrientation.LandscapeRight)
 		{
-			Screen.orientation = ScreenOrientation.LandscapeLeft;
+			Screen.orientation = ScreenOrientation.LandscapeRight;
 		}
 	}
   	

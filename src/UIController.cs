@@ -254,6 +254,7 @@ public sealed class UIController : EventListener
 			{
 				if (m_ptrIGameHud != null) {
 					m_ptrIGameHud.Destroy ();
+					m_ptrIGameHud = null;
 				}
 			}
 			break;

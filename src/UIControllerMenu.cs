@@ -878,11 +878,11 @@ public class UIControllerMenu : MonoBehaviour,EventListener{
 	
 	void OnReceivedMessage(UniWebView _webView, UniWebViewMessage message) {
 		
-		// A message with path "close" from the page hides and destroys the view, detaches the
-		// handlers, and clears the field so the next open creates a fresh view.
+		// A message with path "close" from the page hides and destroys the view's object, detaches
+		// the handlers, and clears the field so the next open creates a fresh view.
 		if (string.Equals(message.path, "close")) {
 			_webView.Hide();
-			Destroy(_webView);
+			Destroy(_webView.gameObject);
 			_webView.OnReceivedMessage -= OnReceivedMessage;
 			_webView.OnLoadComplete -= OnLoadComplete;
 			_webView.OnWebViewShouldClose -= OnWebViewShouldClose;
@@ -905,6 +905,9 @@ public class UIControllerMenu : MonoBehaviour,EventListener{
 	void OnLoadComplete(UniWebView webView, bool success, string errorMessage) {
 		if (success) {
 				webView.Show ();
+		} else {
+				Destroy(webView.gameObject);
+				webview = null;
 		}
 	}
 	
@@ -1660,7 +1663,6 @@ public class UIControllerMenu : MonoBehaviour,EventListener{
 
 				if(m_bFinnSelect)
 				{
-					GemCount = GemCount - Currentprice;
 					gem_text.text = GemCount.ToString();
 					if(Currentprice == (SpecialPowers.GetSpecialPowerInstance().GetSpecialPowerIncrementFactorFinn() * SpecialPowers.GetSpecialPowerInstance().GetSpecialPowerMultiplierFactor(powername)))
 					{
@@ -1928,14 +1930,13 @@ public class UIControllerMenu : MonoBehaviour,EventListener{
 	}
 
 	/// <summary>
-	/// This destroys only the AudioSource components, not their GameObjects, before starting a
-	/// fresh menu loop.
+	/// This destroys the sounds' GameObjects, tags and all, before starting a fresh menu loop.
 	/// </summary>
 	void PlaySoundOnClickMainMenu()
 	{
 		AudioSource[] gos = FindObjectsOfType<AudioSource>() as AudioSource[];
 		for (int i = 0; i < gos.Length; i++) {
-			Destroy(gos[i]);
+			Destroy(gos[i].gameObject);
 		}
 
 		AudioSource sound = SoundManager.SharedInstance.PlayClip("Audio/zloop",1.0f,true);

@@ -21,7 +21,7 @@ public class webUIload : MonoBehaviour
 
 	/// <summary>
 	/// Only the first call creates and loads a view; while a view is held, later calls ignore the
-	/// given URL until the page sends "close" or the view closes.
+	/// given URL until the page sends "close", the view closes or its page fails to load.
 	/// </summary>
 	public void OpenURLtermsinWebview(string url)
 	{
@@ -59,7 +59,7 @@ public class webUIload : MonoBehaviour
 		if(string.Equals(message.path, "close"))
 		{
 			_webView.Hide();
-			Destroy(_webView);
+			Destroy(_webView.gameObject);
 			_webView.OnReceivedMessage -= OnReceivedMessage;
 			_webView.OnLoadComplete -= OnLoadComplete;
 			_webView.OnWebViewShouldClose -= OnWebViewShouldClose;
@@ -81,10 +81,15 @@ public class webUIload : MonoBehaviour
 	
 	void OnLoadComplete(UniWebView webView, bool success, string errorMessage)
 	{
-		// A failed load never shows the view, so it stays hidden but still held.
+		// A failed load never shows the view; it is dropped, so the next call can open a page again.
 		if (success)
 		{
 			webView.Show();
+		}
+		else
+		{
+			Destroy(webView.gameObject);
+			webview = null;
 		}
 	}
 

@@ -76,6 +76,13 @@ public class LevelTests
 		Assert.NotEmpty(EnemyManager.Instance.m_pszEnemyList);
 		Assert.True(GameObject.Find("RootObject").transform.childCount > 0);
 		Assert.Empty(Debug.s_errors);
+
+		// A HUD shown again after the main menu is a new one, which hears the points.
+		EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_SHOW_MAIN_MENU);
+		EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_SHOW_HUD);
+		EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_UPDATE_POINTS, 100);
+		Engine.Frames(1);
+		Assert.Equal("100", Label(HUD + "Anchor - TopLeft/lbl_Scorepoints"));
 	}
 
 	[Fact]
@@ -170,6 +177,7 @@ public class LevelTests
 		Assert.Equal(int.Parse(points), PlayerPrefs.GetInt("FionnaHighScore"));
 		Assert.Equal(40 + gems, PlayerPrefs.GetInt("fionna_gems"));
 		Assert.Contains("fionna_gems\tint\t" + (40 + gems), System.IO.File.ReadAllLines(Engine.PrefsPath));
+		Assert.Contains("FionnaHighScore\tint\t" + points, System.IO.File.ReadAllLines(Engine.PrefsPath));
 		Assert.Equal(gems, UIControllerMenu.g_iEarnedGems);
 
 		Assert.True(Engine.Click("OnClickNext"));

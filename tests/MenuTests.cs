@@ -164,10 +164,18 @@ public class MenuTests
 		Engine.Broadcast("ReceivedMessage", "uniwebview://close");
 		Engine.Frames(1);
 		Assert.False(view.m_visible);
-		Assert.Null(Object.FindObjectOfType<UniWebView>());
+		Assert.Null(GameObject.Find("UniWebView"));
 
+		// Offline the page fails to load, and the next open, back online, shows its page.
+		Engine.Online = false;
+		Click("OnClickPrivacy");
+		Engine.Frames(1);
+		Assert.Null(Object.FindObjectOfType<UniWebView>());
+		Engine.Online = true;
 		Click("OnClickPrivacy");
 		Assert.Equal(Const.m_sprivacyurl, Object.FindObjectOfType<UniWebView>().url);
+		Engine.Frames(1);
+		Assert.True(Object.FindObjectOfType<UniWebView>().m_visible);
 	}
 
 	[Fact]
@@ -298,6 +306,7 @@ public class MenuTests
 		AudioSource[] sounds = Object.FindObjectsOfType<AudioSource>();
 		Assert.Equal("zloop", Assert.Single(sounds).clip.name);
 		Assert.Equal("MainMenuSound", sounds[0].tag);
+		Assert.Same(sounds[0].gameObject, GameObject.FindWithTag("MainMenuSound"));
 	}
 
 	[Fact]

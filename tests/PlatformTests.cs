@@ -60,8 +60,16 @@ public class PlatformTests
 		Engine.Broadcast("ReceivedMessage", "uniwebview://close");
 		Engine.Frames(1);
 		Assert.False(view.m_visible);
+		Assert.Null(GameObject.Find("UniWebView"));
+
+		Engine.Online = false;
 		loader.OpenURLtermsinWebview(Const.m_sprivacyurl);
-		Assert.Equal(Const.m_sprivacyurl, Object.FindObjectOfType<UniWebView>().url);
+		Engine.Frames(2);
+		Assert.Null(Object.FindObjectOfType<UniWebView>());
+		Engine.Online = true;
+		loader.OpenURLtermsinWebview(Const.m_sprivacyurl);
+		Engine.Frames(1);
+		Assert.True(Object.FindObjectOfType<UniWebView>().m_visible);
 	}
 
 	[Fact]
@@ -86,6 +94,9 @@ public class PlatformTests
 		Camera fitted = viewport.GetComponent<Camera>();
 		Assert.True(fitted.rect == new Rect(0, 0.5f, 0.5f, 0.5f));
 		Assert.Equal(0.5f, fitted.orthographicSize);
+		Input.deviceOrientation = DeviceOrientation.LandscapeRight;
+		Engine.Frames(1);
+		Assert.Equal(ScreenOrientation.LandscapeRight, Screen.orientation);
 
 		Assert.True(Engine.Click("OnClickPlay"));
 		Assert.True(Engine.Click("OnClickStoryPlay"));
@@ -108,6 +119,7 @@ public class PlatformTests
 		loader.LoadLevel(1);
 		Engine.Frames(3);
 		Assert.Equal(3, GUI.s_textures.Count);
+		Assert.DoesNotContain(GUI.s_textures, drawn => drawn.Value == null);
 		float filled = GUI.s_textures[2].Key.width;
 		Assert.InRange(filled, 1f, 599f);
 		Engine.Frames(12);

@@ -83,10 +83,10 @@ public class RulesTests
 		Engine.Frames(60);
 		heard.Clear();
 		// A drag past 100 pixels swipes while the finger moves, and its end is then a tap.
-		Engine.Touch(400, 300, new Vector2(460, 300), new Vector2(560, 300));
+		Engine.Touch(400, 300, new Vector2(460, 300), new Vector2(560, 300), new Vector2(600, 300));
 		Assert.Contains(":EVENT_TOUCH_MOVING:System.Collections.Hashtable", heard);
 		Assert.Single(heard.FindAll(h => h.Contains("SWIPE")));
-		Assert.Contains(":EVENT_TOUCH_TAP:(560.0, 300.0)", heard);
+		Assert.Contains(":EVENT_TOUCH_TAP:(600.0, 300.0)", heard);
 
 		Engine.Frames(60);
 		heard.Clear();

@@ -1,7 +1,8 @@
 // Stand-in for the UniWebView in-app browser plug-in (not UniWebView): no page is drawn. It compiles with
 // the game, beside the plug-in's own UniWebViewMessage and UniWebViewEdgeInsets in src/. Load prints the
-// address and reports the load on the next frame; the page's messages come from the native side as the
-// script message ReceivedMessage (the driver sends one such as "uniwebview://close").
+// address and reports the load on the next frame, as failed while the device is offline; the page's
+// messages come from the native side as the script message ReceivedMessage (the driver sends one such
+// as "uniwebview://close").
 using UnityEngine;
 
 public delegate void LoadCompleteDelegate(UniWebView webView, bool success, string errorMessage);
@@ -38,7 +39,7 @@ public class UniWebView : MonoBehaviour
 			m_loading = false;
 			if (OnLoadComplete != null)
 			{
-				OnLoadComplete(this, true, null);
+				OnLoadComplete(this, Engine.Online, Engine.Online ? null : "not connected");
 			}
 		}
 	}

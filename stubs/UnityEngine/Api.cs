@@ -280,9 +280,14 @@ namespace UnityEngine
 			return Load(path, kind);
 		}
 
+		/// <summary>A path is relative to a Resources folder: one that begins with a slash finds nothing.</summary>
 		static Object Load(string path, Type kind)
 		{
 			Object asset;
+			if (path.StartsWith("/"))
+			{
+				return null;
+			}
 			if (s_loaded.TryGetValue(path, out asset))
 			{
 				return asset;
