@@ -354,8 +354,9 @@ public class Enemy : OTObject, EventListener
 				m_ptrGameObject.transform.position = pos;
 			}
 			// The swing value is reversed around idleXstart and clamped to ±idleXrange, so the X
-			// motion oscillates instead of running off.
-			if(pos.x > idleXstart)
+			// motion oscillates instead of running off; inverted mode subtracts the swing, so
+			// there the reversal is the other way round.
+			if((pos.x > idleXstart) != Global.IsInverted)
 			{
 				idleXvalue = Max(idleXvalue - idleXspeed, -idleXrange);
 			}
@@ -971,8 +972,9 @@ public class Enemy : OTObject, EventListener
 		{
 			Vector3 pos = m_ptrGameObject.transform.position;
 			
-			// The Y position is clamped by half the object's scale at each end of the range.
-			pos.y = Max(m_ptrGameObject.transform.localScale.y / 2, Min(Screen.height - m_ptrGameObject.transform.localScale.y / 2, pos.y));
+			// The Y position is clamped to the screen's world height, less half the object's scale
+			// at each end of the range.
+			pos.y = Max(Helper.GetWorldPosForScreenPoint(Vector3.zero).y + m_ptrGameObject.transform.localScale.y / 2, Min(Helper.GetWorldPosForScreenPoint(new Vector3(0, Screen.height, 0)).y - m_ptrGameObject.transform.localScale.y / 2, pos.y));
 			
 			//update idle positon
 			idleXstart = pos.x;

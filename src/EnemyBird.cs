@@ -65,8 +65,8 @@ public class EnemyBird : Enemy
         idleXrange = 16.0f;
         idleXvalue = idleXspeed;
         // The anchor x comes from screen width, not from the bird's current position, so after
-        // recovery the bird hovers around that x. On a 1024-pixel-wide screen this is 163.84.
-        idleXstart = 0.16f * Screen.width;
+        // recovery the bird hovers around the world x at 16% of the screen's width.
+        idleXstart = Helper.GetWorldPosForScreenPoint(new Vector3(0.16f * Screen.width, 0.0f, m_ptrGameObject.transform.position.z)).x;
 
         OTSprite otS = m_ptrGameObject.GetComponent<OTSprite>();
         otS.rotation = 0.0f;

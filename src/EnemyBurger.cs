@@ -26,6 +26,7 @@ public class EnemyBurger : Enemy
         if (m_eType == EEnemyType.BurgerTwo && !isFirstColliderUpdateDone)
         {
             isFirstColliderUpdateDone = true;
+            UpdateColliderSize();
         }
     }
     /// <summary>

@@ -13,7 +13,7 @@ public class EnemyGum : Enemy {
 				idleYrange = 0.5f;
 				// With a range of 0.5 this starts the bob at 0.5 / -0.5 = -1.
 				idleYvalue = idleYrange / (idleYrange-1f);
-				for(int i =0; i > 300; i++) YIdlePosition();
+				for(int i =0; i < 300; i++) YIdlePosition();
 				break;
 			case EEnemyType.RedGum :
 				m_ptrGameObject = (GameObject)(Instantiate (Resources.Load("Prefabs/Enemy/EnemyGumRed")));
@@ -27,7 +27,7 @@ public class EnemyGum : Enemy {
 				m_ptrGameObject = (GameObject)(Instantiate (Resources.Load("Prefabs/Enemy/EnemyGumYellow")));
 				idleYrange = 0.5f;
 				idleYvalue = idleYrange / (idleYrange-1f);
-				for(int i =0; i > 200; i++) YIdlePosition();
+				for(int i =0; i < 200; i++) YIdlePosition();
 				break;
 			default:
 				break;
@@ -74,7 +74,7 @@ public class EnemyGum : Enemy {
 		tmpPosition.x -= (idleXvalue*1.5f + 350f * Time.deltaTime);
 		tmpPosition.z = -8;
 		m_ptrGameObject.transform.position = tmpPosition;
-    	// Dividing by 1.1 damps the offset, and the clamp at -range/1.1 limits it on each side of
+    	// Dividing by 1.1 damps the offset, and the clamp at range/1.1 limits it on each side of
     	// the start x.
     	if (tmpPosition.x > idleXstart)
     	{
@@ -82,7 +82,7 @@ public class EnemyGum : Enemy {
     	}
     	else
     	{
-        	idleXvalue = Min((idleXvalue-idleXspeed)/1.1f, -idleXrange/1.1f);
+        	idleXvalue = Min((idleXvalue-idleXspeed)/1.1f, idleXrange/1.1f);
     	}
 	}
 }

@@ -276,7 +276,7 @@ public class EnemyManager : EventListener {
 		RemoveEnemy();
 
 		if(currentGenerationTime > nextEnemyGenerationTime &&
-		   m_pszEnemyList.Count <= maxEnemyCountOnScreen)
+		   m_pszEnemyList.Count < maxEnemyCountOnScreen)
 		{
 			PlaceEnemy();
 		}
@@ -384,7 +384,7 @@ public class EnemyManager : EventListener {
 					}
 					
 					else if(pszADEnemy.IsDead && pszADEnemy.getEnemyState() != EEnemyState.TrappedByRide && 
-					        pszADEnemy.getEnemyState() != EEnemyState.TrappedByRide && !Global.LordPower && !Global.VampirePower) {
+					        pszADEnemy.getEnemyState() != EEnemyState.TrappedByShield && !Global.LordPower && !Global.VampirePower) {
 						// Kills are not counted while the lord or vampire power is active.
 						Instance.m_iEnemyDied++;
 					}
@@ -481,12 +481,11 @@ public class EnemyManager : EventListener {
 				m_bLineFormation = (UnityEngine.Random.Range(0,100) < 75) ? true : false;
 				
 				if (goeasy == 1) {
-					// Indices 1..4 for easy waves, 3..4 when goeasy has reached 1; wave 5 is never
-					// picked by this range.
-					currentWave = UnityEngine.Random.Range(3, m_aiEasyWaves.Length);
+					// Waves 1..5 for easy waves, 3..5 when goeasy has reached 1.
+					currentWave = UnityEngine.Random.Range(3, m_aiEasyWaves.Length + 1);
 				}
 				else {
-					currentWave = UnityEngine.Random.Range(1, m_aiEasyWaves.Length);
+					currentWave = UnityEngine.Random.Range(1, m_aiEasyWaves.Length + 1);
 				}
 					
 				
@@ -499,8 +498,8 @@ public class EnemyManager : EventListener {
 		else if (gonormal > 0) {
 			gonormal--;
 			do {
-				// Yields ids 11..17; the +10 and +30 offsets must match the ids given to setwave.
-				currentWave = UnityEngine.Random.Range(1, m_aiNormalWaves.Length) + 10;
+				// Yields ids 11..18; the +10 and +30 offsets must match the ids given to setwave.
+				currentWave = UnityEngine.Random.Range(1, m_aiNormalWaves.Length + 1) + 10;
 			} while (previousWave == currentWave);
 			
 			m_bLineFormation = (UnityEngine.Random.Range(0,100) < 40) ? true : false;
@@ -512,7 +511,7 @@ public class EnemyManager : EventListener {
 			
 			do {
 				
-				currentWave = UnityEngine.Random.Range(1, m_aiHardWaves.Length) + 30;//Hardest
+				currentWave = UnityEngine.Random.Range(1, m_aiHardWaves.Length + 1) + 30;//Hardest
 			
 			} while (previousWave == currentWave);
 			
@@ -530,7 +529,8 @@ public class EnemyManager : EventListener {
 		int secondEnemyPositionInCombination = 0;
 		if(secondEnemyCount > 0)
 		{
-			// For wave 11 (10 and 2) total is 12, giving (12-2)/2 = 5 groups.
+			// For wave 11 (10 and 2) total is 12, giving (12-2)/2 = 5 first-type entries before
+			// each second-type one.
 			secondEnemyPositionInCombination = (enemyTotalGeneratedCount - secondEnemyCount)/secondEnemyCount;
 		}
 		
@@ -547,16 +547,20 @@ public class EnemyManager : EventListener {
 		}
 		else {
 			int secondEnemyType = getSecondEnemyType(currentWave);
-			for(int i= 0; i<secondEnemyPositionInCombination;i++)
+			for(int i= 0; i<secondEnemyCount;i++)
 			{
-				// Wave 11: 5 groups of 12/5 = 2 first-type entries plus one second-type, 15
-				// entries; only the last 12 are read.
-				for(int j = 0; j < enemyTotalGeneratedCount/secondEnemyPositionInCombination;j++)
+				// Wave 11: 2 groups of 5 first-type entries plus one second-type, 12 entries.
+				for(int j = 0; j < secondEnemyPositionInCombination;j++)
 				{
 					m_pszWave.Add(firstEnemyType);
 				}
 				
 				m_pszWave.Add(secondEnemyType);
+			}
+			// First-type entries the division left over, such as 2 of wave 12's 10, are added last.
+			while(m_pszWave.Count < enemyTotalGeneratedCount)
+			{
+				m_pszWave.Add(firstEnemyType);
 			}
 		}
 	}

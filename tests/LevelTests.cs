@@ -1,4 +1,7 @@
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -143,6 +146,64 @@ public class LevelTests
 		RunUntil(() => Shown("Camera/Anchor/GameOverPanel"));
 		Assert.Equal(0, Global.PlayerEnergy);
 		Assert.False(Shown(HUD));
+	}
+
+	static FieldInfo Field(string name)
+	{
+		return typeof(EnemyManager).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+	}
+
+	[Fact]
+	public void Each_wave_holds_its_kinds_counts_and_each_kind_its_box_bob_and_height()
+	{
+		if (Launch.Elsewhere(this)) return;
+		StartLevel();
+		EnemyManager enemies = EnemyManager.Instance;
+		MethodInfo spawnWave = typeof(EnemyManager).GetMethod("SpawnEnemies", BindingFlags.Instance | BindingFlags.NonPublic);
+		HashSet<int> played = new HashSet<int>();
+		// Sixty easy waves, sixty normal ones, then hard ones.
+		for (int wave = 0; wave < 180; wave++)
+		{
+			Field("goeasy").SetValue(enemies, wave < 60 ? 3 : 0);
+			Field("gonormal").SetValue(enemies, wave < 120 ? 2 : 0);
+			spawnWave.Invoke(enemies, null);
+			int id = (int)Field("currentWave").GetValue(enemies);
+			Hashtable counts = (Hashtable)((Hashtable)Field("m_pTypeCountCombination").GetValue(enemies))[id.ToString()];
+			int total = (int)Field("enemyTotalGeneratedCount").GetValue(enemies);
+			List<int> read = ((List<int>)Field("m_pszWave").GetValue(enemies)).GetRange(0, total);
+			Assert.Equal((int)counts["CountOne"] + (int)counts["CountTwo"], total);
+			Assert.Equal((int)counts["CountTwo"], read.Count(type => type == (int)counts["TypesTwo"]));
+			played.Add(id);
+		}
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 11, 12, 13, 14, 15, 16, 17, 18, 31, 32, 33, 34, 35, 36, 37, 38, 39, 40, 41 }, played.OrderBy(id => id));
+
+		System.Func<EEnemyType, string, float, Enemy> spawn = (type, name, y) =>
+		{
+			enemies.AddEnemyOnRootObjectAtPosition(new Vector3(0, y, -8), type, name, 0);
+			return enemies.m_pszEnemyList.Last();
+		};
+		Enemy burger = spawn(EEnemyType.BurgerTwo, "EnemyBurger", 0);
+		Enemy low = spawn(EEnemyType.BurgerOne, "EnemyBurger", -100);
+		Enemy[] gums = { spawn(EEnemyType.GreenGum, "EnemyGum", 0), spawn(EEnemyType.YellowGum, "EnemyGum", 0) };
+		float[] gumHeights = gums.Select(gum => gum.m_ptrGameObject.transform.position.y).ToArray();
+		Engine.Frames(1);
+		BoxCollider box = burger.m_ptrGameObject.GetComponent<BoxCollider>();
+		Assert.Equal(new Vector2(170, 160), new Vector2(box.size.x, box.size.y));
+		// A gum starts part way through its bob, not from its end.
+		for (int i = 0; i < gums.Length; i++)
+		{
+			Assert.InRange(gums[i].m_ptrGameObject.transform.position.y - gumHeights[i], -0.5f, 0.5f);
+		}
+
+		// An enemy knocked back below the middle of the screen bobs on there.
+		EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_ENEMY_GOT_HIT, low.m_ptrGameObject.GetComponent<OTObject>());
+		Assert.Equal(EEnemyState.BumpBack, low.getEnemyState());
+		RunUntil(() => low.getEnemyState() == EEnemyState.Idle, 120);
+		for (int frame = 0; frame < 120; frame++)
+		{
+			Engine.Frames(1);
+			Assert.True(low.m_ptrGameObject.transform.position.y < -20);
+		}
 	}
 
 	[Fact]
