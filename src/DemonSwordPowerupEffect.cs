@@ -20,11 +20,11 @@ public class DemonSwordPowerupEffect : MonoBehaviour {
 		
 		Vector3 vScale = transform.localScale;
 		dx = -75.0f * Time.deltaTime;
-		// Passing localPosition to TransformPoint mixes spaces; the round trip moves by dx
-		// converted through the object's own transform.
-		m_v3WorldPoint = transform.TransformPoint(transform.localPosition);
+		// The round trip through the parent's space moves the sprite dx to the left in world units,
+		// whatever its own scale and turn.
+		m_v3WorldPoint = transform.parent.TransformPoint(transform.localPosition);
 		m_v3WorldPoint.x += dx;
-		m_v3LocalPoint = transform.InverseTransformPoint(m_v3WorldPoint);
+		m_v3LocalPoint = transform.parent.InverseTransformPoint(m_v3WorldPoint);
 		transform.localPosition = m_v3LocalPoint;
 		
 		Quaternion qOrientation = transform.localRotation; 

@@ -1361,9 +1361,9 @@ private void SetPlayerToIdle()
 
 private void PlayMissedAttackAnimation()
 {
-	// A miss is shown and charged only once per swing and only in AfterAttack, so a call made from
-	// the Idle branch of StateChange does nothing. Each shown miss costs 10 energy.
-	if (m_ptrAttackMissed == null && m_eState == EPlayerState.AfterAttack)
+	// A miss is shown and charged only once per swing, in AfterAttack, or in Idle for swords 2
+	// and 3. Each shown miss costs 10 energy.
+	if (m_ptrAttackMissed == null && (m_eState == EPlayerState.AfterAttack || m_eState == EPlayerState.Idle))
 	{
 		m_ptrAttackMissed = (GameObject)Instantiate(Resources.Load("Prefabs/Attack/AttackMissed"));
 		//sprite sword

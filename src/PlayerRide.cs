@@ -371,9 +371,10 @@ public class PlayerRide : OTObject, IAnimationDelegate, EventListener
 					playerGo.transform.parent = m_ptrPlayerRideObject.transform;
 				}
 
-				// Restores the state from before the pause; Pause itself changed m_ePrevState when
-				// it was entered.
-				SetState(m_ePrevState);
+				// Restores the state from before the pause (Pause itself changed m_ePrevState when
+				// it was entered) by direct assignment, so that state's entry, such as the
+				// vampire's growth and move, does not run again.
+				m_eState = m_ePrevState;
 			}
 
 			break;

@@ -64,7 +64,7 @@ public class PowerupManager : EventListener
 						m_pszPowerupList [i].Update ();
 						if (m_pszPowerupList [i].m_iHealth == 0) {
 							m_pszPowerupList [i].Destroy ();
-							m_pszPowerupList.RemoveAt (i);
+							m_pszPowerupList.RemoveAt (i--);
 						}
 					}
 				}
@@ -171,12 +171,14 @@ public class PowerupManager : EventListener
 			}
 		}
 		
-		// First spawns: sword at 550. With no swords but some potions, potion at 500. Otherwise
-		// potion at 1000, and special at 600 when only specials are bought, else 1401 to 1599.
+		// First spawns: sword at 550. With no swords but some potions, potion at 500 and special
+		// at 1401 to 1599. Otherwise potion at 1000, and special at 600 when only specials are
+		// bought, else 1401 to 1599.
 		m_iBdSword = m_iSwordDelay / 2;// Manual delay to avoid first collision detected twice
 		
 		if (m_pszSwordsBonus.Count == 0 && m_pszPotionsBonus.Count > 0) {
 			m_iBdPotion = m_iPotionDelay / 2;// Manual delay to avoid first collision detected twice
+			m_iBdSpecial = m_iSpecialDelay + 200 + Random.Range (1, 200);
 		} else {
 			m_iBdPotion = m_iPotionDelay;
 			if (m_pszSwordsBonus.Count == 0 && m_pszPotionsBonus.Count == 0 && m_pszSpecialBonus.Count > 0) {

@@ -20,7 +20,9 @@ public class SpecialPowers:MonoBehaviour
 
 	public static SpecialPowers GetSpecialPowerInstance()
 	{
-		if(m_ptrIspecialpower == null )
+		// Made with new, the instance has no engine object and compares equal to null, so the
+		// reference itself is tested.
+		if((object)m_ptrIspecialpower == null )
 		{
 			m_ptrIspecialpower = new SpecialPowers();
 		}

@@ -118,6 +118,12 @@ public class LevelTests
 		Assert.Equal(90, Global.PlayerEnergy);
 		Assert.Equal("0", Label(HUD + "Anchor - TopLeft/lbl_Scorepoints"));
 		Assert.Equal(0.9f, Hud(HUD + "Anchor - TopRight/Panel/tex_energyBG/tex_energyFill").GetComponent<UISprite>().fillAmount, 1);
+
+		// So does a miss with the root sword.
+		Collect(EPowerCategory.Swords, 1, 1);
+		Tap(new Vector3(-300, 340, 0));
+		Engine.Frames(120);
+		Assert.Equal(80, Global.PlayerEnergy);
 	}
 
 	static bool Shown(string path) { return Hud(path).gameObject.activeInHierarchy; }
@@ -296,6 +302,21 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void Bought_potions_and_specials_without_swords_wait_for_their_turn()
+	{
+		if (Launch.Elsewhere(this)) return;
+		StartLevel(() =>
+		{
+			PlayerPrefs.SetInt("po_0", 1);
+			PlayerPrefs.SetInt("spl_0", 1);
+		});
+
+		Engine.Frames(300);
+		Assert.Null(GameObject.Find("PowerUp(Clone)"));
+		RunUntil(() => GameObject.Find("PowerUp(Clone)") != null, 300);
+	}
+
+	[Fact]
 	public void Pause_freezes_the_game_and_after_resume_the_hero_answers_taps_again()
 	{
 		if (Launch.Elsewhere(this)) return;
@@ -398,6 +419,10 @@ public class LevelTests
 		collected.Add("level", 2);
 		EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_POWER_COLLECTED, collected);
 		Assert.True(Global.VampirePower);
+		Assert.Equal(scale.x * 1.2f, ride.transform.localScale.x, 3);
+		// A pause on the way neither grows the ride again nor starts another move.
+		Assert.True(Engine.Click("OnClickPause"));
+		Assert.True(Engine.Click("OnClickResume"));
 		Assert.Equal(scale.x * 1.2f, ride.transform.localScale.x, 3);
 
 		RunUntil(() => !ride.activeSelf, 120);
