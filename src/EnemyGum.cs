@@ -74,8 +74,8 @@ public class EnemyGum : Enemy {
 		tmpPosition.x -= (idleXvalue*1.5f + 350f * Time.deltaTime);
 		tmpPosition.z = -8;
 		m_ptrGameObject.transform.position = tmpPosition;
-    	// Dividing by 1.1 damps the offset, and the clamp at range/1.1 limits it on each side of
-    	// the start x.
+    	// Dividing by 1.1 damps the offset, and the clamps at -range/1.1 and range/1.1 limit it on
+    	// each side of the start x.
     	if (tmpPosition.x > idleXstart)
     	{
         	idleXvalue = Max ((idleXvalue- idleXspeed)/1.1f, -idleXrange/1.1f);
