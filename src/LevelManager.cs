@@ -28,6 +28,10 @@ public class LevelManager : EventListener
 		m_ptrIBGManager = new BGManager();
 		m_ptrIBGManager.Init();
 
+		// The enemies hear of a pick-up before the hero it rebuilds: they set the energy back to
+		// what the cutscene kept, and only then does the new hero pay the fall's cost.
+		EnemyManager.Instance.RegisterEvents();
+
 		m_ptrIPlayerManager = new PlayerManager();
 		m_ptrIPlayerManager.Init();
 

@@ -223,6 +223,7 @@ public class LevelTests
 		Tap(EnemyNearHero().transform.position);
 
 		RunUntil(() => GameObject.Find("CutSceneOne(Clone)") != null);
+		int energy = Global.PlayerEnergy;
 		Assert.False(hud.activeSelf);
 		Assert.Null(Hero);
 		Assert.Equal(1f, Camera.main.farClipPlane);
@@ -232,6 +233,7 @@ public class LevelTests
 		Assert.Equal(1000f, Camera.main.farClipPlane);
 		Assert.True(hud.activeSelf);
 		Assert.Equal("PlayerRide(Clone)", Hero.transform.parent.name);
+		Assert.Equal(energy - 15, Global.PlayerEnergy);
 		string points = Label(HUD + "Anchor - TopLeft/lbl_Scorepoints");
 		int gems = int.Parse(Label(HUD + "Anchor - Top/lbl_Gems"));
 		Assert.True(int.Parse(points) > 60 && gems > 0);
