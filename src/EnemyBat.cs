@@ -130,10 +130,10 @@ public class EnemyBat : Enemy
         {
             // Effects are parented to the enemy at its origin, so they follow it and are removed
             // along with it.
-            GameObject assholes = ((GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Enemy/DestroyAnimations/EnemyDestroyAnim")));
-            assholes.name = "destroyAnim";
-            assholes.transform.parent = m_ptrGameObject.transform;
-            assholes.transform.localPosition = Vector3.zero;
+            GameObject destroyAnim = ((GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Enemy/DestroyAnimations/EnemyDestroyAnim")));
+            destroyAnim.name = "destroyAnim";
+            destroyAnim.transform.parent = m_ptrGameObject.transform;
+            destroyAnim.transform.localPosition = Vector3.zero;
 
             GameObject specialPoofs = ((GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Enemy/DestroyAnimations/SpecialDestroy")));
             specialPoofs.name = "specialDestroy";

@@ -159,10 +159,10 @@ public class EnemyButterfly : Enemy
     {
         if (m_ptrGameObject != null)
         {
-            GameObject assholes = ((GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Enemy/DestroyAnimations/EnemyDestroyAnim")));
-            assholes.name = "destroyAnim";
-            assholes.transform.parent = m_ptrGameObject.transform;
-            assholes.transform.localPosition = Vector3.zero;
+            GameObject destroyAnim = ((GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Enemy/DestroyAnimations/EnemyDestroyAnim")));
+            destroyAnim.name = "destroyAnim";
+            destroyAnim.transform.parent = m_ptrGameObject.transform;
+            destroyAnim.transform.localPosition = Vector3.zero;
 
             GameObject specialPoofs = ((GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Enemy/DestroyAnimations/SpecialDestroy")));
             specialPoofs.name = "specialDestroy";

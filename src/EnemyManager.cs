@@ -225,28 +225,28 @@ public class EnemyManager : EventListener {
 		case EEnemyManagerState.Idle:
 		{
 			// Idle scrolls the root left at xSpeed units per second; xSpeed 0 halts all enemies.
-			GameObject pszADL = m_ptrRootEnemyObject;
-			Vector3 szPosition = pszADL.transform.position;
+			GameObject ptrRootEnemy = m_ptrRootEnemyObject;
+			Vector3 szPosition = ptrRootEnemy.transform.position;
 			szPosition.x = szPosition.x - (xSpeed*Time.deltaTime);
-			pszADL.transform.position = szPosition;
+			ptrRootEnemy.transform.position = szPosition;
 			break;
 		}
 		case EEnemyManagerState.MoveBackwards:
 		{
-            GameObject pszADL = m_ptrRootEnemyObject;
-			Vector3 originalPoint = pszADL.transform.localPosition;
+            GameObject ptrRootEnemy = m_ptrRootEnemyObject;
+			Vector3 originalPoint = ptrRootEnemy.transform.localPosition;
 
 			// Lerp factor is deltaTime * xSpeed * 0.5, at 60 fps and xSpeed 10 about 0.083, so the
 			// root eases toward rootMovePosition.
-			pszADL.transform.position = Vector3.Lerp(originalPoint, rootMovePosition, Time.deltaTime*xSpeed*.5f);
+			ptrRootEnemy.transform.position = Vector3.Lerp(originalPoint, rootMovePosition, Time.deltaTime*xSpeed*.5f);
 			break;
 		}
 		case EEnemyManagerState.Move:
 		{
-            GameObject pszADL = m_ptrRootEnemyObject;
-			Vector3 originalPoint = pszADL.transform.localPosition;
+            GameObject ptrRootEnemy = m_ptrRootEnemyObject;
+			Vector3 originalPoint = ptrRootEnemy.transform.localPosition;
 
-			pszADL.transform.position = Vector3.Lerp(originalPoint, rootMovePosition, Time.deltaTime*xSpeed);
+			ptrRootEnemy.transform.position = Vector3.Lerp(originalPoint, rootMovePosition, Time.deltaTime*xSpeed);
 			break;
 		}
 		}
@@ -365,31 +365,31 @@ public class EnemyManager : EventListener {
 		{
 			for(int iIndex = 0; iIndex < m_pszEnemyList.Count;iIndex++)
 			{
-				Enemy pszADEnemy = m_pszEnemyList[iIndex];
-				Vector3 szPosition = pszADEnemy.m_ptrGameObject.transform.position;
+				Enemy pszEnemy = m_pszEnemyList[iIndex];
+				Vector3 szPosition = pszEnemy.m_ptrGameObject.transform.position;
 				// Left edge sits at 10% of screen width left of the screen, plus 7 pixels; half
 				// the enemy's width is subtracted so it leaves fully before removal.
 				float fCameraBounds = Helper.GetWorldPosForScreenPoint(new Vector3(-0.1f * Screen.width + 7f, 0, szPosition.z)).x;
 				
-				float fBounds = fCameraBounds - pszADEnemy.m_ptrGameObject.transform.localScale.x / 2;
+				float fBounds = fCameraBounds - pszEnemy.m_ptrGameObject.transform.localScale.x / 2;
 				
 				//** Monsters fly off the screen
-				if(szPosition.x < fBounds || pszADEnemy.IsDead || pszADEnemy.getEnemyState() == EEnemyState.TrappedByRide) {
+				if(szPosition.x < fBounds || pszEnemy.IsDead || pszEnemy.getEnemyState() == EEnemyState.TrappedByRide) {
 
 					// Only living, untrapped enemies that cross the edge cost health through the
 					// miss animation.
-					if(!pszADEnemy.IsDead && pszADEnemy.getEnemyState() != EEnemyState.TrappedByRide && pszADEnemy.getEnemyState() != EEnemyState.TrappedByShield)
+					if(!pszEnemy.IsDead && pszEnemy.getEnemyState() != EEnemyState.TrappedByRide && pszEnemy.getEnemyState() != EEnemyState.TrappedByShield)
 					{
 						OutOfScreenMissAnim(szPosition);
 					}
 					
-					else if(pszADEnemy.IsDead && pszADEnemy.getEnemyState() != EEnemyState.TrappedByRide && 
-					        pszADEnemy.getEnemyState() != EEnemyState.TrappedByShield && !Global.LordPower && !Global.VampirePower) {
+					else if(pszEnemy.IsDead && pszEnemy.getEnemyState() != EEnemyState.TrappedByRide && 
+					        pszEnemy.getEnemyState() != EEnemyState.TrappedByShield && !Global.LordPower && !Global.VampirePower) {
 						// Kills are not counted while the lord or vampire power is active.
 						Instance.m_iEnemyDied++;
 					}
 					
-					pszADEnemy.Destroy();
+					pszEnemy.Destroy();
 					// Decrementing iIndex keeps the loop on the item shifted into this slot.
 					m_pszEnemyList.RemoveAt(iIndex--);
 				}
@@ -622,8 +622,8 @@ public class EnemyManager : EventListener {
 	//Place Enemy at a Particular Position 
 	private void PlaceEnemy()
 	{
-		GameObject pszADL = m_ptrRootEnemyObject;
-		Vector3 szPosition	= pszADL.transform.position;
+		GameObject ptrRootEnemy = m_ptrRootEnemyObject;
+		Vector3 szPosition	= ptrRootEnemy.transform.position;
 		
 		float rootXChanged = (rootXvalueEG - szPosition.x);
 		// Placement needs the root to have scrolled left by the gap plus spacing since the last
@@ -705,17 +705,17 @@ public class EnemyManager : EventListener {
 			break;
 		
 		default:
-			Vector3 szADLocalmPosition = enemyPosition;
+			Vector3 szSpawnPosition = enemyPosition;
 			// Shifts y up or down by 40; anything past ±250 snaps back to 0.
-			szADLocalmPosition.y = (UnityEngine.Random.Range(0,100) < 50) ? szADLocalmPosition.y + 40 :  szADLocalmPosition.y - 40;
-			szADLocalmPosition.y = (szADLocalmPosition.y < -250 || szADLocalmPosition.y > 250)? 0 :  szADLocalmPosition.y;
-			pszEnemy.m_ptrGameObject.transform.position = szADLocalmPosition;
+			szSpawnPosition.y = (UnityEngine.Random.Range(0,100) < 50) ? szSpawnPosition.y + 40 :  szSpawnPosition.y - 40;
+			szSpawnPosition.y = (szSpawnPosition.y < -250 || szSpawnPosition.y > 250)? 0 :  szSpawnPosition.y;
+			pszEnemy.m_ptrGameObject.transform.position = szSpawnPosition;
 			break;
 		}
 		m_pszEnemyList.Add(pszEnemy);
 
-		GameObject pszADLL = GameObject.Find("RootObject");
-		pszEnemy.m_ptrGameObject.transform.parent = pszADLL.transform;
+		GameObject ptrRootObject = GameObject.Find("RootObject");
+		pszEnemy.m_ptrGameObject.transform.parent = ptrRootObject.transform;
 		
 		prevEnemySpawned = pszEnemy;
 		enemyId++;
@@ -785,12 +785,12 @@ public class EnemyManager : EventListener {
 			Hashtable hash = data as Hashtable;
 			float xValue = (float)hash["xValue"];
 			
-            GameObject pszADL = m_ptrRootEnemyObject;
-			Vector3 szPosition	= pszADL.transform.position;
+            GameObject ptrRootEnemy = m_ptrRootEnemyObject;
+			Vector3 szPosition	= ptrRootEnemy.transform.position;
 			// The target x of the root is xValue to the left of its current x; values within a
 			// fiftieth of screen width of zero are pushed out to ±12.
 			attackMovePosX = xValue + m_ptrPlayerObject.transform.position.x/2;
-			rootMovePosition = new Vector3(pszADL.transform.position.x - (xValue), szPosition.y, szPosition.z);
+			rootMovePosition = new Vector3(ptrRootEnemy.transform.position.x - (xValue), szPosition.y, szPosition.z);
 			if(rootMovePosition.x < Screen.width/50f  && rootMovePosition.x > 0)
 			{
 				rootMovePosition.x = 12;
