@@ -92,24 +92,24 @@ public class Enemy : OTObject, EventListener
 		m_fBumbIntervel = 0.75f;
 		
 		idleXrange = 2;
-		idleXspeed = 0.12f;
+		idleXspeed = Const.ENEMY_DEFAULT_IDLE_X_SPEED;
 		idleXvalue = idleXrange;
 		// Random.Range with int arguments excludes the upper bound, so this gives 0..7 and a
 		// vertical range from 1.6 up to 2.3.
-		idleYrange = 1.6f + 0.1f * UnityEngine.Random.Range(0, 8);
-		idleYspeed = 0.12f;
+		idleYrange = Const.ENEMY_DEFAULT_IDLE_Y_RANGE + 0.1f * UnityEngine.Random.Range(0, 8);
+		idleYspeed = Const.ENEMY_DEFAULT_IDLE_Y_SPEED;
 		idleYvalue = idleYrange;
 		idleYdirection = 1;
 		
 		
 		// Screen.width/9 is integer division. With a width of 900: 900 - 100 = 800, times 0.8 =
 		// 640 world units of knockback.
-		bumpXrange = 0.8f*(Screen.width - Screen.width/9);
-		bumpRotationValue = 20f;
+		bumpXrange = Const.ENEMY_DEFAULT_BUMP_X_RANGE*(Screen.width - Screen.width/9);
+		bumpRotationValue = Const.ENEMY_DEFAULT_BUMP_ROTATION;
 		// These are the world Y values at 20% and 85% of screen height. EndBumpBack uses them to
 		// keep the idle centre inside this band.
-		minYpos = Helper.GetWorldPosForScreenPoint(new Vector3((float)Screen.width*1.2f, 0.2f * Screen.height, 1.0f)).y;
-		maxYpos = Helper.GetWorldPosForScreenPoint(new Vector3((float)Screen.width*1.2f, 0.85f * Screen.height, 1.0f)).y;
+		minYpos = Helper.GetWorldPosForScreenPoint(new Vector3((float)Screen.width*1.2f, Const.ENEMY_DEFAULT_YMIN * Screen.height, 1.0f)).y;
+		maxYpos = Helper.GetWorldPosForScreenPoint(new Vector3((float)Screen.width*1.2f, Const.ENEMY_DEFAULT_YMAX * Screen.height, 1.0f)).y;
 		
 		m_bIsDead = false;
 		m_iHealth = 1;
@@ -480,7 +480,7 @@ public class Enemy : OTObject, EventListener
 	{
 		// Health is clamped at 0, so the == 0 test below catches every kill, even when the damage
 		// is larger than the remaining health.
-		m_iHealth = Mathf.Max(0, m_iHealth - 1);
+		m_iHealth = Mathf.Max(0, m_iHealth - Const.DESTRUCTION_KNIFE);
 		if (m_iHealth == 0)
 		{	
 			// Knife kills give 800 per point of starting health. With a starting health of 3, that
@@ -504,7 +504,7 @@ public class Enemy : OTObject, EventListener
 	
 	private void HandleMissileCollision()
 	{
-		m_iHealth = Mathf.Max(0, m_iHealth - 5);
+		m_iHealth = Mathf.Max(0, m_iHealth - Const.DESTRUCTION_MISSILE);
 		if (m_iHealth == 0)
 		{
 			int points = 12 * 100 * m_iInitialHealth;
@@ -517,7 +517,7 @@ public class Enemy : OTObject, EventListener
 	
 	private void FireBallCollsion()
 	{
-		m_iHealth = Mathf.Max(0, m_iHealth - 5);
+		m_iHealth = Mathf.Max(0, m_iHealth - Const.DESTRUCTION_FIREBALL);
 		if(m_iHealth <= 0)
 		{
 			int points = 10 * 100 * m_iInitialHealth;
@@ -530,7 +530,7 @@ public class Enemy : OTObject, EventListener
 
 	private void HandleVampireCollision()
 	{
-		m_iHealth = Mathf.Max(0, m_iHealth - 5);
+		m_iHealth = Mathf.Max(0, m_iHealth - Const.DESTRUCTION_VAMPIRE);
 		if(m_iHealth <= 0)
 		{
 			int points = 15 * 100 * m_iInitialHealth;
@@ -545,7 +545,7 @@ public class Enemy : OTObject, EventListener
 	private void CheckGoldenCollision()
 	{
 		Global.EnemyHitted += 1;
-		m_iHealth = Mathf.Max(0, m_iHealth - 1);
+		m_iHealth = Mathf.Max(0, m_iHealth - Const.DESTRUCTION_GOLDEN);
 		if (m_iHealth == 0)
 		{	
 			PlayDestroyAnimation(false);
@@ -563,7 +563,7 @@ public class Enemy : OTObject, EventListener
 	private void CheckRootCollision()
 	{
 		Global.EnemyHitted += 1;
-		m_iHealth = Mathf.Max(0, m_iHealth - 1);
+		m_iHealth = Mathf.Max(0, m_iHealth - Const.DESTRUCTION_ROOT);
 		if (m_iHealth == 0)
 		{
 			PlayDestroyAnimation(false);
@@ -581,7 +581,7 @@ public class Enemy : OTObject, EventListener
 	private void CheckCrystalCollision()
 	{
 		Global.EnemyHitted += 1;
-		m_iHealth = Mathf.Max(0, m_iHealth - 1);
+		m_iHealth = Mathf.Max(0, m_iHealth - Const.DESTRUCTION_CRYSTAL);
 		if (m_iHealth == 0)
 		{
 			PlayDestroyAnimation(false);
@@ -599,7 +599,7 @@ public class Enemy : OTObject, EventListener
 	private void CheckDemonCollision()
 	{
 		Global.EnemyHitted += 1;
-		m_iHealth = Mathf.Max(0, m_iHealth - 1);
+		m_iHealth = Mathf.Max(0, m_iHealth - Const.DESTRUCTION_DEMON);
 		if (m_iHealth == 0)
 		{
 			PlayDestroyAnimation(false);
@@ -616,7 +616,7 @@ public class Enemy : OTObject, EventListener
 	
 	private void CheckLordCollision()
 	{
-		m_iHealth = Mathf.Max(0, m_iHealth - 5);
+		m_iHealth = Mathf.Max(0, m_iHealth - Const.DESTRUCTION_LORD);
 		if (m_iHealth <= 0)
 		{
 			int points = 1 * 100 * m_iInitialHealth;

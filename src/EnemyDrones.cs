@@ -38,8 +38,8 @@ public class EnemyDrones : Enemy
                 idleXvalue = idleXrange;
                 m_iHealth = 3;
                 // BigDrones hover between 30% and 70% of screen height, turned into world y.
-                minYpos = 0.3f * Screen.height;
-                maxYpos = 0.7f * Screen.height;
+                minYpos = Const.ENEMY_BIGDRONES_YMIN * Screen.height;
+                maxYpos = Const.ENEMY_BIGDRONES_YMAX * Screen.height;
                 Vector3 minY = Helper.GetWorldPosForScreenPoint(new Vector3(0.0f, minYpos, m_ptrGameObject.transform.position.z));
                 Vector3 maxY = Helper.GetWorldPosForScreenPoint(new Vector3(0.0f, maxYpos, m_ptrGameObject.transform.position.z));
                 minYpos = minY.y;

@@ -39,8 +39,8 @@ public class EnemyFairies : Enemy {
 			case EEnemyType.BlackFairies:
 				m_ptrGameObject = (GameObject)(Instantiate (Resources.Load("Prefabs/Enemy/EnemyFairiesBlack")));
 				m_iHealth = 3;
-				blackFairiesMoveSpeed = 15;
-				delayCount = 150;
+				blackFairiesMoveSpeed = Const.ENEMY_BLACK_FAIRIES_DEFAULT_MOVESPEED;
+				delayCount = Const.ENEMY_BLACK_FAIRIES_DEFAULT_DELAYCOUNT;
 				// Must run after the prefab is assigned, since it reads the new object's position.
 				findBlackFairiesDestinationPosition ();
 				break;
@@ -117,11 +117,11 @@ public class EnemyFairies : Enemy {
 		
 			// The offsets scale with the screen; at 1000x800 the children appear at (+45, +50) and
 			// (+62.5, -50).
-			pos1.x += 0.045f * Screen.width;
-			pos1.y += 0.0625f * Screen.height;
+			pos1.x += Const.ENEMY_BLACK_FAIRIES_START_X_OFFSET_ONE * Screen.width;
+			pos1.y += Const.ENEMY_BLACK_FAIRIES_START_Y_OFFSET_ONE * Screen.height;
 		
-			pos2.x += 0.0625f * Screen.width;
-			pos2.y -= 0.0625f * Screen.height;
+			pos2.x += Const.ENEMY_BLACK_FAIRIES_START_X_OFFSET_TWO * Screen.width;
+			pos2.y -= Const.ENEMY_BLACK_FAIRIES_START_Y_OFFSET_TWO * Screen.height;
 		
 			EnemyManager.Instance.AddEnemyOnRootObjectAtPosition (pos1, EEnemyType.BlackFairies, "EnemyFairies", 0);
 			EnemyManager.Instance.AddEnemyOnRootObjectAtPosition (pos2, EEnemyType.BlackFairies, "EnemyFairies", 0);
@@ -137,14 +137,14 @@ public class EnemyFairies : Enemy {
 		if (m_eType == EEnemyType.BlackFairies) {
 			FFConstants preferences = Camera.main.GetComponent<FFConstants>();
 			Vector3 pos = m_ptrGameObject.transform.position;
-			Vector3 tmpPos = new Vector3(0.167f * Screen.width, 0, pos.z);
+			Vector3 tmpPos = new Vector3(Const.ENEMY_BLACK_FAIRIES_MOVE_X_OFFSET * Screen.width, 0, pos.z);
 			float  displacementFactor = Helper.GetWorldPosForScreenPoint(tmpPos).x;
 			// Each frame closes 1/speed of the gap to a target that is never left of the player
 			// plus a sixth of the screen width. The divisor shrinks from 15 to 6, so the chase
 			// speeds up over about ten frames.
 			pos.x += ( Max(preferences.Current_Player.position.x + displacementFactor, blackFairiesDelayMovePos.x) - pos.x) / blackFairiesMoveSpeed;
 			// The vertical move closes a fixed seventh of the gap each frame.
-			pos.y += ( blackFairiesDelayMovePos.y - pos.y ) /7;
+			pos.y += ( blackFairiesDelayMovePos.y - pos.y ) / Const.ENEMY_BLACK_FAIRIES_MOVE_Y_DIVISIBLE;
 			m_ptrGameObject.transform.position = pos;
 
 			blackFairiesMoveSpeed = Max(6, blackFairiesMoveSpeed-1);
@@ -153,7 +153,7 @@ public class EnemyFairies : Enemy {
 			// A new target is picked every 120 to 149 frames; the first one comes after 150
 			// frames.
 			if (delayCount == 0) {
-				delayCount = 120 + Random.Range (0, 30);
+				delayCount = Const.ENEMY_BLACK_FAIRIES_MIN_DELAYCOUNT + Random.Range (0, Const.ENEMY_BLACK_FAIRIES_VARIABLE_DELAYCOUNT);
 				findBlackFairiesDestinationPosition ();
 			}
 		} else {
@@ -167,8 +167,8 @@ public class EnemyFairies : Enemy {
 		Vector3 enemyPos = m_ptrGameObject.transform.position;
 		// The target is anywhere within ±40% of the screen size around zero, for example ±400 by
 		// ±320 at 1000x800.
-		blackFairiesDelayMovePos.x = Random.Range (-0.4f * Screen.width, 0.4f * Screen.width);
-		blackFairiesDelayMovePos.y = Random.Range (-0.4f * Screen.height, 0.4f * Screen.height);
+		blackFairiesDelayMovePos.x = Random.Range (-Const.ENEMY_BLACK_FAIRIES_DEST_POS_PERCENTAGE * Screen.width, Const.ENEMY_BLACK_FAIRIES_DEST_POS_PERCENTAGE * Screen.width);
+		blackFairiesDelayMovePos.y = Random.Range (-Const.ENEMY_BLACK_FAIRIES_DEST_POS_PERCENTAGE * Screen.height, Const.ENEMY_BLACK_FAIRIES_DEST_POS_PERCENTAGE * Screen.height);
 
 	}
 	#endregion

@@ -10,22 +10,22 @@ public class EnemyGum : Enemy {
 		switch (m_eType) {
 			case EEnemyType.GreenGum :
 				m_ptrGameObject = (GameObject)(Instantiate (Resources.Load("Prefabs/Enemy/EnemyGumOne")));
-				idleYrange = 0.5f;
+				idleYrange = Const.ENEMY_GREENGUM_IDLE_Y_RANGE;
 				// With a range of 0.5 this starts the bob at 0.5 / -0.5 = -1.
 				idleYvalue = idleYrange / (idleYrange-1f);
 				for(int i =0; i < 300; i++) YIdlePosition();
 				break;
 			case EEnemyType.RedGum :
 				m_ptrGameObject = (GameObject)(Instantiate (Resources.Load("Prefabs/Enemy/EnemyGumRed")));
-				idleYrange = 1.6f;
-				idleYspeed = 0.32f;
+				idleYrange = Const.ENEMY_REDGUM_IDLE_Y_RANGE;
+				idleYspeed = Const.ENEMY_REDGUM_IDLE_Y_SPEED;
 				// Red gum starts at the top of its wider bob, 1.6.
 				idleYvalue = idleYrange;
 				m_iHealth = 2;
 				break;
 			case EEnemyType.YellowGum :
 				m_ptrGameObject = (GameObject)(Instantiate (Resources.Load("Prefabs/Enemy/EnemyGumYellow")));
-				idleYrange = 0.5f;
+				idleYrange = Const.ENEMY_YELLOWGUM_IDLE_Y_RANGE;
 				idleYvalue = idleYrange / (idleYrange-1f);
 				for(int i =0; i < 200; i++) YIdlePosition();
 				break;

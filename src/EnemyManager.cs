@@ -12,12 +12,12 @@ public class EnemyManager : EventListener {
 	private EEnemyManagerState m_eState; 
 	public List<Enemy> m_pszEnemyList;
 	private float currentGenerationTime = 0.0f;
-	private float nextEnemyGenerationTime = 0.1f;
+	private float nextEnemyGenerationTime = Const.ENEMY_NEXT_GENERATION_MAX_TIME;
 	/// <summary>
 	/// Root travel in world units, not seconds, required between spawns; StateChange sets it to 100
 	/// in Idle and 150 in Move.
 	/// </summary>
-	private float nextEnemyGenerationGap = 100f;
+	private float nextEnemyGenerationGap = Const.ENEMY_TO_ENEMY_GENERATION_GAP;
 	
 	/// <summary>
 	/// Enemies still to place from the current wave; m_pszWave is read from its end by this count,
@@ -30,11 +30,11 @@ public class EnemyManager : EventListener {
 	private List<int> m_pszWave;
 	private string currentGeneratingEnemyName;
 	private EEnemyType currentGeneratingEnemyType = EEnemyType.None;
-	public float xSpeed = 300.0f;
+	public float xSpeed = Const.ROOT_OBJECT_X_SPEED_PLAYERRIDING;
 	private float rootXvalueEG;
 	private float attackMovePosX;
 	private Vector3 rootMovePosition;
-	private int maxEnemyCountOnScreen = 12;
+	private int maxEnemyCountOnScreen = Const.MAX_ENEMY_ONSCREEN;
 	private int enemyId = 0;
 	private float enemySpacing = 0f;
 	
@@ -138,7 +138,7 @@ public class EnemyManager : EventListener {
 		// Random.Range with ints excludes the top value, so goeasy becomes 2 or 3 and gonormal
 		// below becomes 4 or 5.
 		goeasy = UnityEngine.Random.Range(2,4);
-		xSpeed = 300;
+		xSpeed = Const.ROOT_OBJECT_X_SPEED_PLAYERRIDING;
 		attackMovePosX = 15;
 		// Runs before m_pszWave.Clear and with the speed just reset, so any remaining enemies get
 		// 300 * 15 * deltaTime.
@@ -316,10 +316,10 @@ public class EnemyManager : EventListener {
 		switch(m_eState)
 		{
 		case EEnemyManagerState.Idle:
-			nextEnemyGenerationGap = 100f;
+			nextEnemyGenerationGap = Const.ENEMY_TO_ENEMY_GENERATION_GAP;
 			break;
 		case EEnemyManagerState.Move:
-			nextEnemyGenerationGap = 150f;
+			nextEnemyGenerationGap = Const.ENEMY_TO_ENEMY_ATTACK_GENERATION_GAP;
 			break;
 		case EEnemyManagerState.PlayerFalled:
 			if(m_pszEnemyList != null)
@@ -369,7 +369,7 @@ public class EnemyManager : EventListener {
 				Vector3 szPosition = pszEnemy.m_ptrGameObject.transform.position;
 				// Left edge sits at 10% of screen width left of the screen, plus 7 pixels; half
 				// the enemy's width is subtracted so it leaves fully before removal.
-				float fCameraBounds = Helper.GetWorldPosForScreenPoint(new Vector3(-0.1f * Screen.width + 7f, 0, szPosition.z)).x;
+				float fCameraBounds = Helper.GetWorldPosForScreenPoint(new Vector3(Const.ENEMY_OUT_OF_SCREEN_MARGIN_X * Screen.width + 7f, 0, szPosition.z)).x;
 				
 				float fBounds = fCameraBounds - pszEnemy.m_ptrGameObject.transform.localScale.x / 2;
 				
@@ -635,7 +635,7 @@ public class EnemyManager : EventListener {
 		// Spacing of 100 pushes each later spawn 100 units past the right edge and raises the next
 		// gap.
 		enemySpacing = 100f;
-		nextEnemyGenerationTime = 0.1f;
+		nextEnemyGenerationTime = Const.ENEMY_NEXT_GENERATION_MAX_TIME;
 		currentGenerationTime = 0.0f;
 		
 		rootXvalueEG = szPosition.x;
@@ -773,7 +773,7 @@ public class EnemyManager : EventListener {
 		case EventId.EVENT_PLAYER_IDLE:
 		case EventId.EVENT_OUT_OF_ENERGY:
 		{
-        	xSpeed = 0f;
+        	xSpeed = Const.ROOT_OBJECT_X_SPEED_PLAYERIDLE;
 			attackMovePosX = 0;
 			 updateXspeedForAllEnemies();
         	SetState(EEnemyManagerState.Idle);
@@ -800,7 +800,7 @@ public class EnemyManager : EventListener {
 				rootMovePosition.x = -12;
 			}
 		
-			xSpeed = 10f;
+			xSpeed = Const.ROOT_OBJECT_X_SPEED_PLAYERATTACK;
 			 updateXspeedForAllEnemies();
 			// With the player's attack point in the left 30% of the view the root is pushed right;
 			// between 30% and 40% it keeps its previous state.
@@ -824,7 +824,7 @@ public class EnemyManager : EventListener {
 		}
 		case EventId.EVENT_PLAYER_RIDING:
 		{
-			xSpeed = 300f;
+			xSpeed = Const.ROOT_OBJECT_X_SPEED_PLAYERRIDING;
 			attackMovePosX = 15;
 			 updateXspeedForAllEnemies();
 			break;
@@ -868,8 +868,8 @@ public class EnemyManager : EventListener {
 			if(pszPC == EPowerCategory.Potions && iID == 2) {
 				
 				// Base freeze of 900 frames plus 300 per level; level 2 gives 1500.
-				m_iFreezeTime = 900;
-				m_iFreezeTime += iLev * 300;
+				m_iFreezeTime = Const.POWERUP_ENEMIES_FREEZETIME;
+				m_iFreezeTime += iLev * Const.POWERUP_ADDITIONAL_TIME;
 
 				ShowOrHideFrozenObject(true);
 			}

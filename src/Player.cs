@@ -26,10 +26,10 @@ public class Player : OTObject, EventListener
 	private bool m_bIsReachedYMax;
 	private float movetToIdleYMax;
 	
-	private float m_fMoveXSpeed = 30f;
+	private float m_fMoveXSpeed = Const.PLAYER_MOVESPEED;
 	
-	private	float fallSpeed = 600f; // Player vertical fall speed towards ride
-	private	float playerRideMoveSpeed = 2.0f; // Player horizontal movement speed when standing on ride
+	private	float fallSpeed = Const.PLAYER_FALLSPEED; // Player vertical fall speed towards ride
+	private	float playerRideMoveSpeed = Const.PLAYER_RIDE_MOVESPEED; // Player horizontal movement speed when standing on ride
 	private float m_fMoveYSpeed;
 	
 	private OTSprite m_otPlayerSprite;
@@ -254,8 +254,8 @@ public class Player : OTObject, EventListener
 					else
 					{
 						m_ptrBody.transform.position = new Vector3 (
-							Mathf.Lerp (m_ptrBody.transform.position.x, moveToIdlePosition.x, Time.deltaTime * 5f),
-							Mathf.Lerp (m_ptrBody.transform.position.y, moveToIdlePosition.y, Time.deltaTime * 5f),
+							Mathf.Lerp (m_ptrBody.transform.position.x, moveToIdlePosition.x, Time.deltaTime * Const.PLAYER_AFTERATTACK_MOVESPEED),
+							Mathf.Lerp (m_ptrBody.transform.position.y, moveToIdlePosition.y, Time.deltaTime * Const.PLAYER_AFTERATTACK_MOVESPEED),
 							m_ptrBody.transform.position.z);
 					}
 					
@@ -312,8 +312,8 @@ public class Player : OTObject, EventListener
 				// and the state moves on to AfterAttack.
 				if (Vector3.Distance(touchEndPosition, playerPos) < 1.0f)
 				{
-					float xAxis = 0.1f * Screen.width;
-					float yAxis = 0f * Screen.height;
+					float xAxis = Const.PLAYER_AFTERATTACK_MIN_XVALUE * Screen.width;
+					float yAxis = Const.PLAYER_AFTERATTACK_MIN_YVALUE * Screen.height;
 					Vector3 min = Helper.GetWorldPosForScreenPoint(new Vector3(xAxis, yAxis, m_ptrBody.transform.position.z));
 					xAxis = min.x;
 					yAxis = min.y;
@@ -337,7 +337,7 @@ public class Player : OTObject, EventListener
 						if(moveToIdlePosition.x > xAxis)
 						{
 							moveToIdlePosition.x = xAxis;
-							moveToIdlePosition.y = moveToIdlePosition.y + 50;
+							moveToIdlePosition.y = moveToIdlePosition.y + Const.PLAYER_AFTERATTACK_DRIFT_Y;
 						}
 					
 					}
@@ -825,7 +825,7 @@ public class Player : OTObject, EventListener
 				
 				float diff = (touchEndPosition.x - m_ptrBody.transform.position.x)/500;
 				
-				EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_UPDATE_BG_SPEED, 350f*diff);
+				EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_UPDATE_BG_SPEED, Const.BACKGROUND_SCROLLSPEED_PLAYERATTACK*diff);
 				
 				m_ptrSword.transform.localPosition = 	m_eType == EPlayerType.Finn ? F_CONST.Sword_Attack.position 		: F_CONST.Fionna_Sword_Attack.position;
 				m_ptrSword.transform.localRotation = 	m_eType == EPlayerType.Finn ? F_CONST.Sword_Attack.rotation 		: F_CONST.Fionna_Sword_Attack.rotation;
@@ -896,7 +896,7 @@ public class Player : OTObject, EventListener
 			
 					m_ptrHand.SetActive(true);
 					
-					EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_UPDATE_BG_SPEED, 130f);
+					EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_UPDATE_BG_SPEED, Const.BACKGROUND_SCROLLSPEED_PLAYERRIDING);
 					
 					m_ptrHand.transform.localPosition = 	m_eType == EPlayerType.Finn ? F_CONST.Hand_Ride.position 		: F_CONST.Fionna_Hand_Ride.position;
 					m_ptrHand.transform.localRotation = 	m_eType == EPlayerType.Finn ? F_CONST.Hand_Ride.rotation 		: F_CONST.Fionna_Hand_Ride.rotation;
@@ -1007,7 +1007,7 @@ public class Player : OTObject, EventListener
 			{
 				yAxis = -180.0f;
 				Global.IsInverted = true;
-				EventHandler.SharedInstance().TriggerEvent (EventId.EVENT_UPDATE_BG_SPEED, -350f);
+				EventHandler.SharedInstance().TriggerEvent (EventId.EVENT_UPDATE_BG_SPEED, -Const.BACKGROUND_SCROLLSPEED_PLAYERATTACK);
 			}
 			else
 			{
@@ -1325,7 +1325,7 @@ private void SetPlayerToIdle()
 		
 				m_ptrHand.SetActive(true);
 				
-				EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_UPDATE_BG_SPEED, 75f);
+				EventHandler.SharedInstance().TriggerEvent(EventId.EVENT_UPDATE_BG_SPEED, Const.BACKGROUND_SCROLLSPEED_PLAYERAFTERATTACK);
 				
 				m_ptrHand.transform.localPosition = 	m_eType == EPlayerType.Finn ? F_CONST.Hand_Idle.position 		: F_CONST.Fionna_Hand_Idle.position;
 				m_ptrHand.transform.localRotation = 	m_eType == EPlayerType.Finn ? F_CONST.Hand_Idle.rotation 		: F_CONST.Fionna_Hand_Idle.rotation;
@@ -1338,7 +1338,7 @@ private void SetPlayerToIdle()
 				// Pushes the stored target far above so the rotation step at the end of
 				// StateChange turns the body upward rather than toward the last tap; with x = 0
 				// the target y becomes 2500.
-				touchEndPosition.y = touchEndPosition.x + 2500;
+				touchEndPosition.y = touchEndPosition.x + Const.PLAYER_AFTERATTACK_Y_PADDING;
 			
 			if(m_eType == EPlayerType.Fionna)
 			{

@@ -118,7 +118,7 @@ public class Powerup : EventListener {
 		
 		m_bPlayerAttacked = false;
 		
-		xSpeed = 55.0f;
+		xSpeed = Const.BONUS_X_SPEED;
 		
 		//Idle
 		idleXrange = 0.1f*Random.Range(8,10);
@@ -154,7 +154,7 @@ public class Powerup : EventListener {
 				
 				// The object counts as gone once it is half its scale beyond a line 10% of a
 				// screen width past the left edge.
-				float xLeftMarginPos = Helper.GetWorldPosForScreenPoint( new Vector3( -0.1f*Screen.width, 0, currentPos.z ) ).x;
+				float xLeftMarginPos = Helper.GetWorldPosForScreenPoint( new Vector3( Const.POWER_OUT_OF_SCREEN_MARGIN_X*Screen.width, 0, currentPos.z ) ).x;
 				float objLeft = xLeftMarginPos - m_ptrGameObject.transform.localScale.x/2.0f;
 				
 				if( currentPos.x < objLeft ) {

@@ -93,7 +93,7 @@ public class Vampire : MonoBehaviour, EventListener
 
                         // Translate works in local space, so the rotation set just above turns
                         // this step into a diagonal of 38 units per frame.
-                        transform.Translate((new Vector2(0f, 0.9f) * 38f));
+                        transform.Translate((new Vector2(0f, 0.9f) * Const.VAMPIRE_MOVE_SPEED));
                                                 
                         // A pass ends well beyond the screen, at 2.3 screen heights above or below
                         // it, so the sprite fully leaves view before turning.
@@ -108,7 +108,7 @@ public class Vampire : MonoBehaviour, EventListener
                     {
                         transform.localRotation = Quaternion.Euler(0, 0, +150);
 
-                        transform.Translate((new Vector2(0.1f, 0.9f) * 38f));
+                        transform.Translate((new Vector2(0.1f, 0.9f) * Const.VAMPIRE_MOVE_SPEED));
                        
                         Vector2 screenPoint = Helper.GetWorldPosForScreenPoint(new Vector2(0f, Screen.height * -1.3f));
 
@@ -121,7 +121,7 @@ public class Vampire : MonoBehaviour, EventListener
                     {
                         transform.localRotation = Quaternion.Euler(0, 0, 0);
                         
-                        transform.Translate((new Vector2(0.2f, 0.9f) * 38f));
+                        transform.Translate((new Vector2(0.2f, 0.9f) * Const.VAMPIRE_MOVE_SPEED));
                         Vector2 screenPoint = Helper.GetWorldPosForScreenPoint(new Vector2(0f, Screen.height * 2.3f));
 
                         if (transform.position.y >= screenPoint.y)
@@ -133,7 +133,7 @@ public class Vampire : MonoBehaviour, EventListener
                     {
                         transform.localRotation = Quaternion.Euler(0, 0, -150);
 
-                        transform.Translate((new Vector2(0.2f, 0.9f) * 38f));
+                        transform.Translate((new Vector2(0.2f, 0.9f) * Const.VAMPIRE_MOVE_SPEED));
 
                         Vector2 screenPoint = Helper.GetWorldPosForScreenPoint(new Vector2(0f, Screen.height * -2.3f));
 
@@ -146,7 +146,7 @@ public class Vampire : MonoBehaviour, EventListener
                     {
                         transform.localRotation = Quaternion.Euler(0, 0, +30);
                         
-                        transform.Translate((new Vector2(0.1f, 0.8f) * 38f));
+                        transform.Translate((new Vector2(0.1f, 0.8f) * Const.VAMPIRE_MOVE_SPEED));
 
                         Vector2 screenPoint = Helper.GetWorldPosForScreenPoint(new Vector2(0f, Screen.height * 2.3f));
 
@@ -159,7 +159,7 @@ public class Vampire : MonoBehaviour, EventListener
                     {
                         transform.localRotation = Quaternion.Euler(0, 0, 180);
                         
-                        transform.Translate((new Vector2(-0.2f, 0.7f) * 38f));
+                        transform.Translate((new Vector2(-0.2f, 0.7f) * Const.VAMPIRE_MOVE_SPEED));
 
                         Vector2 screenPoint = Helper.GetWorldPosForScreenPoint(new Vector2(0f, Screen.height * -2.3f));
 
