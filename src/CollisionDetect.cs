@@ -27,16 +27,16 @@ public class CollisionDetect : MonoBehaviour
 	/// </summary>
 	void OnTriggerEnter (Collider coll)
 	{
-		m_sBuyitem = (string)transform.gameObject.name;
-		m_sBuyTag = (string)transform.gameObject.tag;
+		m_sBuyitem = transform.gameObject.name;
+		m_sBuyTag = transform.gameObject.tag;
 		m_transformObj = transform; 
 		print (m_transformObj);
 	}
 
 	public void GetTranformData (Transform obj)
 	{
-		m_sBuyitem = (string)obj.transform.gameObject.name;
-		m_sBuyTag = (string)obj.transform.gameObject.tag;
+		m_sBuyitem = obj.transform.gameObject.name;
+		m_sBuyTag = obj.transform.gameObject.tag;
 		m_transformObj = obj;
 	}
 

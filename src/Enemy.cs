@@ -108,8 +108,8 @@ public class Enemy : OTObject, EventListener
 		bumpRotationValue = Const.ENEMY_DEFAULT_BUMP_ROTATION;
 		// These are the world Y values at 20% and 85% of screen height. EndBumpBack uses them to
 		// keep the idle centre inside this band.
-		minYpos = Helper.GetWorldPosForScreenPoint(new Vector3((float)Screen.width*1.2f, Const.ENEMY_DEFAULT_YMIN * Screen.height, 1.0f)).y;
-		maxYpos = Helper.GetWorldPosForScreenPoint(new Vector3((float)Screen.width*1.2f, Const.ENEMY_DEFAULT_YMAX * Screen.height, 1.0f)).y;
+		minYpos = Helper.GetWorldPosForScreenPoint(new Vector3(Screen.width*1.2f, Const.ENEMY_DEFAULT_YMIN * Screen.height, 1.0f)).y;
+		maxYpos = Helper.GetWorldPosForScreenPoint(new Vector3(Screen.width*1.2f, Const.ENEMY_DEFAULT_YMAX * Screen.height, 1.0f)).y;
 		
 		m_bIsDead = false;
 		m_iHealth = 1;

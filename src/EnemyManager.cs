@@ -450,7 +450,7 @@ public class EnemyManager : EventListener {
 	private int getSecondEnemyCount(int currentWave) {
 		string strType = currentWave.ToString();
 		Hashtable currentWaveHash = (Hashtable)m_pTypeCountCombination[strType];
-		int secondEnenyCount = (int)currentWaveHash["CountTwo"];;
+		int secondEnenyCount = (int)currentWaveHash["CountTwo"];
 		
 		return secondEnenyCount;
 	}

@@ -43,7 +43,7 @@ public class Vampire : MonoBehaviour, EventListener
         m_iDirection = DIR_NONE;
 
         // Starts half a screen below the bottom, centred horizontally.
-        transform.position = Helper.GetWorldPosForScreenPoint(new Vector3((int)(Screen.width / 2), (int)-(Screen.height / 2), 0));
+        transform.position = Helper.GetWorldPosForScreenPoint(new Vector3(Screen.width / 2, -(Screen.height / 2), 0));
         
         Destroy(gameObject, LifeTime);
 
