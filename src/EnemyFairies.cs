@@ -135,14 +135,14 @@ public class EnemyFairies : Enemy {
 	protected override void MoveEnemy ()
 	{
 		if (m_eType == EEnemyType.BlackFairies) {
-			FFConstants preferences = Camera.main.GetComponent<FFConstants>();
+			FFConstants F_CONST = Camera.main.GetComponent<FFConstants>();
 			Vector3 pos = m_ptrGameObject.transform.position;
 			Vector3 tmpPos = new Vector3(Const.ENEMY_BLACK_FAIRIES_MOVE_X_OFFSET * Screen.width, 0, pos.z);
 			float  displacementFactor = Helper.GetWorldPosForScreenPoint(tmpPos).x;
 			// Each frame closes 1/speed of the gap to a target that is never left of the player
 			// plus a sixth of the screen width. The divisor shrinks from 15 to 6, so the chase
 			// speeds up over about ten frames.
-			pos.x += ( Max(preferences.Current_Player.position.x + displacementFactor, blackFairiesDelayMovePos.x) - pos.x) / blackFairiesMoveSpeed;
+			pos.x += ( Max(F_CONST.Current_Player.position.x + displacementFactor, blackFairiesDelayMovePos.x) - pos.x) / blackFairiesMoveSpeed;
 			// The vertical move closes a fixed seventh of the gap each frame.
 			pos.y += ( blackFairiesDelayMovePos.y - pos.y ) / Const.ENEMY_BLACK_FAIRIES_MOVE_Y_DIVISIBLE;
 			m_ptrGameObject.transform.position = pos;

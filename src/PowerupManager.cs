@@ -22,7 +22,7 @@ public class PowerupManager : EventListener
 	private int m_iBdPotion;
 	private int m_iBdSpecial;
 	private int m_iMaxEnergy;
-	private int ran1;
+	private int m_iSwordId;
 	
 	public PowerupManager ()
 	{
@@ -239,22 +239,22 @@ public class PowerupManager : EventListener
 			
 			// A pending Global.New_Sword takes priority and is consumed by resetting it to -1.
 			if (Global.New_Sword > -1) {
-				ran1 = Global.New_Sword;
+				m_iSwordId = Global.New_Sword;
 				Global.New_Sword = -1;
 			} else if (Global.PlayerEnergy < 50 && ItemPaidStatus (EPowerCategory.Swords, 0) && Random.Range (1, 100) > 50) {
-				ran1 = 0;
+				m_iSwordId = 0;
 			} else {
 				
-				ran1 = GetRandomPower (EPowerCategory.Swords);
+				m_iSwordId = GetRandomPower (EPowerCategory.Swords);
 				
 				// At full energy, drawing item 0 gets one reroll when other swords exist. The
 				// reroll can still return 0.
-				if (Global.PlayerEnergy == m_iMaxEnergy && ran1 == 0 && m_pszSwordsBonus.Count > 1) {
-					ran1 = GetRandomPower (EPowerCategory.Swords);
+				if (Global.PlayerEnergy == m_iMaxEnergy && m_iSwordId == 0 && m_pszSwordsBonus.Count > 1) {
+					m_iSwordId = GetRandomPower (EPowerCategory.Swords);
 				}
 			}
 			
-			Powerup powerup = new Powerup (EPowerCategory.Swords, ran1);
+			Powerup powerup = new Powerup (EPowerCategory.Swords, m_iSwordId);
 			powerup.AddPowerupToRootObject ();
 			m_pszPowerupList.Add (powerup);
 			// Each spawn waits the current delay plus 1 to 199, then the delay grows by 130: 1100,
@@ -269,22 +269,22 @@ public class PowerupManager : EventListener
 		
 		if (m_iBdPotion < 0 && m_pszPotionsBonus.Count > 0) {
 			
-			int ran2;
+			int potionId;
 			
 			if (Global.New_Potion > -1) {
-				ran2 = Global.New_Potion;
+				potionId = Global.New_Potion;
 				Global.New_Potion = -1;
 			} else if (Global.PlayerEnergy < 50 && ItemPaidStatus (EPowerCategory.Potions, 0) && Random.Range (1, 100) > 50) {
-				ran2 = 0;
+				potionId = 0;
 			} else {
-				ran2 = GetRandomPower (EPowerCategory.Potions);
+				potionId = GetRandomPower (EPowerCategory.Potions);
 				
-				if (Global.PlayerEnergy == m_iMaxEnergy && ran2 == 0 && m_pszPotionsBonus.Count > 1) {
-					ran2 = GetRandomPower (EPowerCategory.Potions);
+				if (Global.PlayerEnergy == m_iMaxEnergy && potionId == 0 && m_pszPotionsBonus.Count > 1) {
+					potionId = GetRandomPower (EPowerCategory.Potions);
 				}
 			}
 			
-			Powerup powerup = new Powerup (EPowerCategory.Potions, ran2);
+			Powerup powerup = new Powerup (EPowerCategory.Potions, potionId);
 			powerup.AddPowerupToRootObject ();
 			m_pszPowerupList.Add (powerup);
 			m_iBdPotion = m_iPotionDelay + Random.Range (1, 200);
@@ -296,15 +296,15 @@ public class PowerupManager : EventListener
 		// Specials ignore energy and SpecialPower.
 		if (m_iBdSpecial < 0 && m_pszSpecialBonus.Count > 0) {
 			
-			int ran3;
+			int specialId;
 			if (Global.New_Special > -1) {
-				ran3 = Global.New_Special;
+				specialId = Global.New_Special;
 				Global.New_Special = -1;
 			} else {
-				ran3 = GetRandomPower (EPowerCategory.Specials);
+				specialId = GetRandomPower (EPowerCategory.Specials);
 			}
 			
-			Powerup powerup = new Powerup (EPowerCategory.Specials, ran3);
+			Powerup powerup = new Powerup (EPowerCategory.Specials, specialId);
 			powerup.AddPowerupToRootObject ();
 			m_pszPowerupList.Add (powerup);
 			m_iBdSpecial = m_iSpecialDelay + Random.Range (1, 200);
